@@ -1,0 +1,16 @@
+namespace GoogleMobileAds.Api
+{
+    public enum AdPosition
+    {
+        /// <summary>
+        /// Values are explicit, so reordering members keeps their numbers.
+        /// </summary>
+        Top = 0,
+        Bottom = 1,
+        TopLeft = 2,
+        TopRight = 3,
+        BottomLeft = 4,
+        BottomRight = 5,
+        Center = 6
+    }
+}
