@@ -85,7 +85,7 @@ public class DamageForeseeData
     }
     public Defs.BATTLE_MOTION GetMotion()
     {
-        return attack == null ? Defs.BATTLE_MOTION.attack : attack.battleMotion;
+        return attack == null ? Defs.BATTLE_MOTION.slash : attack.battleMotion;
     }
 
     private static Attack CreateSkillAttack(Character chara, SkillParameter skill)

@@ -114,7 +114,7 @@ public class BattleUI : MonoBehaviour
     damageForeseeValue.text = amount.ToString();
 
     damageForeseeImage.sprite = spriteManager.GetSprite
-    (damagesPlayerToEnemy[0].lethal ? SpriteManager.Sprites.DamageLethal : SpriteManager.Sprites.DamageNormal);
+    (damagesPlayerToEnemy[0].lethal ? SpriteManager.Sprites.ICON_LETHAL : SpriteManager.Sprites.ICON_DAMAGE);
   }
 
   public void ClearForeseeData ()

@@ -505,8 +505,8 @@ public class Character{
 					characterStatus.ChangeHP(1);
 					GameObject.Find("Managers").GetComponent<DirectionEffectManager>().CreateImmortalEffect (GetType () == typeof(Player));
 					return;
-				} else if (CharacterRelics.Exists (x => x.GetID () == (int)Defs.RELICS.AvoidImmortality)) {
-					Relic relic = CharacterRelics.Find (x => x.GetID () == (int)Defs.RELICS.AvoidImmortality);
+				} else if (CharacterRelics.Exists (x => x.GetID () == (int)Defs.RELICS.phoenix)) {
+					Relic relic = CharacterRelics.Find (x => x.GetID () == (int)Defs.RELICS.phoenix);
 					if (relic.RemainEffect) {
 						relic.SetUsed ();
 						// The revive adds half of max HP, rounded up, for example 99 max gives 50.

@@ -74,6 +74,7 @@ public class Defs
     public enum ELEMENTS
     {
         FIRE, ICE, THUNDER, CURSE, PENETRATION,      // 4
+        NONE,
     }
 
     public enum RARITY
@@ -123,6 +124,7 @@ public class Defs
 
         DarkLordAura, //40
         weakenFire, weakenIce, weakenThunder, weakenCurse, //名称基づくと弱点属性なので注意//44
+        none, //45
     };
 
     /// <summary>
@@ -152,7 +154,8 @@ public class Defs
     {
         Potion, Molotov, Mushroom, Cookie,
         PowerfulX, NutsOfLife, Barrier, Flashban,
-        ClockOfJinn
+        ClockOfJinn,
+        dictionary, sage_juice
     }
 
     public enum ENEMYS
@@ -199,6 +202,7 @@ public class Defs
         cursed_skull,//24
         //Job
         warrior, rogue, priest, //27
+        TreasureBox, //28
     }
 
     public enum STACK_NAME

@@ -25,7 +25,7 @@ public class EventDisenchant : IEvent
 	{
         // Only offered once the player holds at least 200 money and carries the skull accessory
         // relic; both must be true.
-        return player.Money >= 200 && player.CharacterRelics.Exists(x => x.GetID() == Relic.ID.skullAccessory);
+        return player.Money >= 200 && player.CharacterRelics.Exists(x => x.GetID() == (int)Defs.RELICS.cursed_skull);
 	}
 
 	public void UpdateRandomValue(Player player, int rank)

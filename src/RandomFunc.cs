@@ -52,7 +52,7 @@ public class RandomFunc
         public ActivatedReward(bool dummy = false)
         {
             // Random.Range(0,100) > 20 gives a skill 79% of the time and an item 21%.
-            rewardType = UnityEngine.Random.Range(0, 100) > 20 ? Defs.REWARD_TYPE.SKILL : Defs.REWARD_TYPE.ITEM;
+            rewardType = UnityEngine.Random.Range(0, 100) > 20 ? Defs.REWARD_TYPE.Skill : Defs.REWARD_TYPE.Item;
 
             // Weights Common 10, UnCommon 5, Rare 1 out of 16; e.g. rand 12 falls in UnCommon
             // (10..14).
@@ -151,7 +151,7 @@ public class RandomFunc
         if (randResult < 10) rank++;
         else if (randResult > 90) rank = Mathf.Max(1, rank - 1);
 
-        if (reward.rewardType == Defs.REWARD_TYPE.ITEM)
+        if (reward.rewardType == Defs.REWARD_TYPE.Item)
             returnValue.Add(GetRandomItem(rank));
         else
             returnValue.Add(GetRandomSkill(rank));

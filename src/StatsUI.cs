@@ -70,7 +70,7 @@ public class StatsUI : MonoBehaviour
     {
         // Only an Easy run reaches the ending through this path. The handler unsubscribes only
         // when that condition is met, so in other cases it stays attached.
-        if (nextScene.name == "ending" && StatisticsManager.GetStatisticsData().difficulty == Defs.DIFFICULTY.Easy)
+        if (nextScene.name == "ending" && StatisticsManager.GetStatisticsData().difficulty == Defs.DIFFICULTY_TYPE.normal)
         {
             // Assumes a root object in the ending scene holds an EndingManager; if none exists,
             // indexing the empty list throws.
