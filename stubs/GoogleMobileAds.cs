@@ -1,0 +1,138 @@
+// Stands in for the Google Mobile Ads plug-in (3.x shape), the parts src/GoogleMobileAds lacks.
+// Nothing goes online: a request loads at once, and each Show/Hide prints what the player would see.
+using System;
+using System.Collections.Generic;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        public static void Initialize(string appId) { }
+    }
+
+    public class AdRequest
+    {
+        public List<string> TestDevices { get; } = new List<string>();
+
+        public class Builder
+        {
+            readonly AdRequest request = new AdRequest();
+            public Builder AddTestDevice(string deviceId) { request.TestDevices.Add(deviceId); return this; }
+            public AdRequest Build() => request;
+        }
+    }
+
+    public class AdSize
+    {
+        public AdSize(int width, int height) { Width = width; Height = height; }
+        public int Width { get; }
+        public int Height { get; }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    public class CustomNativeEventArgs : EventArgs { }
+
+    public class BannerView
+    {
+        public static BannerView Latest { get; internal set; }  // the last banner made, for the host
+
+        public BannerView(string adUnitId, AdSize adSize, int x, int y) { Latest = this; }
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public bool IsShown { get; private set; }
+
+        // A loaded banner appears on its own, as on a phone.
+        public void LoadAd(AdRequest request)
+        {
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            Show();
+        }
+
+        public void Show()
+        {
+            if (IsShown) return;
+            IsShown = true;
+            Console.WriteLine("[ad] banner shown");
+        }
+
+        public void Hide()
+        {
+            if (!IsShown) return;
+            IsShown = false;
+            Console.WriteLine("[ad] banner hidden");
+        }
+
+        public void Destroy() => Hide();
+    }
+
+    public class InterstitialAd
+    {
+        bool loaded;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Console.WriteLine("[ad] interstitial shown and closed");
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Destroy() => loaded = false;
+    }
+
+    public class RewardBasedVideoAd
+    {
+        internal static RewardBasedVideoAd instance;
+        bool loaded;
+
+        public static RewardBasedVideoAd Instance => instance ??= new RewardBasedVideoAd();
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Console.WriteLine("[ad] reward video shown, watched to the end and closed");
+            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
