@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -41,14 +42,18 @@ public static class GameHost
                 yield return go;
     }
 
+    /// <summary>Names from the root down; the second of two siblings of one name is "name@2".</summary>
     public static string PathOf(GameObject go)
     {
-        var t = go.transform;
-        string path = go.name;
-        while (t.parent != null)
+        string path = null;
+        for (var t = go.transform; t != null; t = t.parent)
         {
-            t = t.parent;
-            path = t.gameObject.name + "/" + path;
+            string name = t.gameObject.name;
+            var siblings = t.parent == null ? Runtime.Roots().Select(r => r.transform).ToList()
+                : Enumerable.Range(0, t.parent.childCount).Select(i => t.parent.GetChild(i)).ToList();
+            int same = siblings.Where(s => s.gameObject.name == name).ToList().IndexOf(t);
+            if (same > 0) name += "@" + (same + 1);
+            path = path == null ? name : name + "/" + path;
         }
         return path;
     }
@@ -68,7 +73,7 @@ public static class GameHost
             string path = PathOf(go);
             var text = go.GetComponent<Text>();
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
-                w.WriteLine("text   " + path + ": " + text.text.Replace("\n", " / "));
+                w.WriteLine("text   " + path + ": " + Regex.Replace(text.text, "<[^>]*>", "").Replace("\n", " / "));
             var button = go.GetComponent<Button>();
             if (button != null)
                 w.WriteLine("button " + path + (button.IsInteractable() ? "" : " [off]"));

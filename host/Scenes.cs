@@ -17,6 +17,10 @@ public static partial class Scenes
         Runtime.RegisterScene("title", Title);
         Runtime.RegisterScene("gamesetting", GameSetting);
         Runtime.RegisterScene("gamestart", GameStart);
+        Runtime.RegisterScene("main scene", MainScene);
+        Runtime.RegisterScene("dummy", () => Obj("DummySceneLoader").AddComponent<DummySceneLoader>());
+        Runtime.RegisterScene("ending", Ending);
+        Runtime.RegisterScene("stats", Stats);
     }
 
     static Transform Canvas()
@@ -97,5 +101,28 @@ public static partial class Scenes
         var loading = Label("Loading", canvas, "Now Loading...").gameObject;
         var start = Btn("Start", canvas, "冒険を始める", manager.OnPushStart);
         manager.Set("toGameSceneButton", start).Set("loadingObj", loading);
+    }
+
+    static void Ending()
+    {
+        var ending = Obj<EndingManager>("EndingManager");
+        var canvas = Canvas();
+        var text = Label("EndingText", canvas, "魔王は倒れ、ダンジョンに静寂が戻った。" + Environment.NewLine + "君の名は、長く語り継がれるだろう。");
+        text.color = new Color(1f, 1f, 1f, 0f);
+        text.gameObject.AddComponent<FadeInNormalText>().Set("endingManager", ending);
+        var buttons = Obj("Buttons", canvas);
+        Btn("Stats", buttons.transform, "冒険の記録", ending.OnPushStats);
+        ending.Set("buttons", buttons);
+    }
+
+    static void Stats()
+    {
+        var canvas = Canvas();
+        var ui = canvas.gameObject.AddComponent<StatsUI>();
+        foreach (var field in new[] { "difficulty", "job", "time", "enemyDefeated", "damageDealed", "damageTaken", "turns", "damageBlocked", "moneyEarned", "moneyUsed" })
+            ui.Set(field, Label(field, canvas));
+        StatusPanel(Obj<StatsStatusUI>("Status", canvas));
+        Btn("Return", canvas, "戻る", ui.OnReturn);
+        Btn("Share", canvas, "シェア", ui.Share);
     }
 }

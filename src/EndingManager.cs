@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// エンディングシーンの制御。文章の演出が終わると、統計画面とタイトルへのボタンを出す。
+/// エンディングシーンの制御。文章の演出が終わると、統計画面へのボタンを出す。
 /// </summary>
 public class EndingManager : MonoBehaviour
 {
@@ -39,22 +39,12 @@ public class EndingManager : MonoBehaviour
 
     public void OnPushStats()
     {
-        LoadScene("stats");
-    }
-
-    public void OnPushTitle()
-    {
-        LoadScene("title");
-    }
-
-    void LoadScene(string sceneName)
-    {
         if (isOperated)
         {
             return;
         }
         isOperated = true;
-        AsyncOperation asyncOpe = SceneManager.LoadSceneAsync(sceneName);
+        AsyncOperation asyncOpe = SceneManager.LoadSceneAsync("stats");
         asyncOpe.allowSceneActivation = false;
         Initiate.Fade(asyncOpe, Color.black, 3f);
     }

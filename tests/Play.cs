@@ -33,4 +33,23 @@ public static class Play
     }
 
     public static string Scene => Runtime.ActiveSceneName;
+
+    public static T Managers<T>() where T : Component => GameObject.Find("Managers").GetComponent<T>();
+
+    public static Player Player => Managers<PlayerManager>().GetPlayer();
+
+    /// <summary>From the first start through the settings and the loading screen to the main scene.</summary>
+    public static void NewRun(string difficulty = "Normal", string job = "Warrior", string dataPath = null)
+    {
+        Start(dataPath);
+        if (Scene == "privacy") Tap("Canvas/PrivacyWindow/OK");
+        Tap("Canvas/Content/Start");
+        Tap("Canvas/Difficulty/" + difficulty);
+        Tap("Canvas/Job/" + job);
+        Tap("Canvas/Decide");
+        Assert.Equal("gamestart", Scene);
+        Tap("Canvas/Start");
+        Runtime.Wait(1f);
+        Assert.Equal("main scene", Scene);
+    }
 }
