@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.AudioSource and AudioClip. Nothing is heard: a source is playing for
-// its clip's length in game time, or until Stop when it loops.
+// its clip's length in game time, or until Stop when it loops. Each Play is recorded on standard
+// error as "[sound] SOURCE: CLIP".
 using System;
 using StandIn;
 
@@ -32,6 +33,7 @@ namespace UnityEngine
             if (clip == null || !on) return;
             playing = true;
             endTime = Runtime.time + clip.length;
+            Console.Error.WriteLine("[sound] " + gameObject.name + ": " + clip.name);
         }
 
         public void Stop() => playing = false;
