@@ -121,6 +121,7 @@ public static class GameHost
                     var go = cut < 0 ? null : Find(rest.Substring(0, cut));
                     if (go == null) return "no such object: " + rest + "\n";
                     string value = rest.Substring(cut + 1);
+                    Runtime.BeforeInput();
                     if (verb == "slide" && go.GetComponent<Slider>() != null)
                         go.GetComponent<Slider>().value = float.Parse(value, CultureInfo.InvariantCulture);
                     else if (verb == "pick" && go.GetComponent<Dropdown>() != null)

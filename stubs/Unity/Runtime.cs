@@ -412,8 +412,17 @@ namespace StandIn
                 if (e.eventID == type && e.callback != null) Safe(() => e.callback.Invoke(data));
         }
 
+        /// <summary>Input reaches a scene loaded at the end of the last frame only after its Starts, as in Unity.</summary>
+        public static void BeforeInput()
+        {
+            busy = true;
+            try { Starts(); }
+            finally { busy = false; }
+        }
+
         static void Press(GameObject go, int steps)
         {
+            BeforeInput();
             if (!Touchable(go))
             {
                 Debug.LogWarning("Nothing touched: '" + go?.name + "' is inactive or covered.");
