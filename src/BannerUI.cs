@@ -74,6 +74,20 @@ public class BannerUI : MonoBehaviour
 
   public static void SetShowAd (bool isShow, string key)
   {
+    if (isShow) {
+      adNotShowReason.Remove(key);
+    } else if (!adNotShowReason.Contains(key)) {
+      adNotShowReason.Add(key);
+    }
+
+    if (bannerView == null) {
+      return;
+    }
+    if (adNotShowReason.Count == 0 && !AddIDGetter.IsAdRemoved()) {
+      bannerView.Show();
+    } else {
+      bannerView.Hide();
+    }
   }
 
   /// <summary>
