@@ -55,7 +55,7 @@ public class DebugUI : MonoBehaviour
 		Player player = GameObject.Find("Managers").GetComponent<PlayerManager>().GetPlayer();
 		// Shifts max HP by the difference so it ends at 999, e.g. 120 becomes 120 + 879.
 		player.ChangeHPMax(999 - player.GetHPMax());
-		player.ChangeHP(999 - player.GetHPMax(), Defs.DAMAGE_TYPE.heal);
+		player.ChangeHP(999 - player.GetHP(), Defs.DAMAGE_TYPE.heal);
 	}
 
 	public void OnPushAd()
