@@ -122,7 +122,6 @@ public class EventTests
     [Fact]
     public void TheGuardiansTreasureFollowsTheFightWithIt()
     {
-        UnityEngine.Random.InitState(5);
         Walk.Strong("Normal", "Warrior");
         Play.Tap("Canvas/TipsUI/Window/Close");
         Open(new EventGuardian(), 3);
