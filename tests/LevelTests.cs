@@ -49,7 +49,7 @@ public class LevelTests
         var data = Walk.Strong("Normal", "Warrior");
         var dungeon = Play.Managers<DungeonManager>();
         Walk.Until("Title: 斃れる階層の主");
-        Assert.Equal(6, dungeon.DungeonPosition);
+        Assert.Equal(Resources.Load<DungeonData>("DungeonData").DungeonParameterList[0].LevelParameters[0].RoomNum + 1, dungeon.DungeonPosition);
         var player = Play.Player;
         player.ChangeHP(-50, Defs.DAMAGE_TYPE.gameEvent);
         player.eventFlags.Add(Defs.EVENT_FLAG.know_boss_info);
@@ -77,10 +77,11 @@ public class LevelTests
         UnityEngine.Random.InitState(8);
         Play.NewRun();
         var dungeon = Play.Managers<DungeonManager>();
-        var boss = DungeonCreater.Create(0, 0, 0, 5, 2).Cast<DungeonEventEnemy>().Select(e => e.enemy.Name).Distinct().Single();
-        var candidates = Resources.Load<DungeonData>("DungeonData").DungeonParameterList[0].LevelParameters[0].BossParameters[0].EnemyCandidate;
+        var level = Resources.Load<DungeonData>("DungeonData").DungeonParameterList[0].LevelParameters[0];
+        var boss = DungeonCreater.Create(0, 0, 0, level.RoomNum, 2).Cast<DungeonEventEnemy>().Select(e => e.enemy.Name).Distinct().Single();
+        var candidates = level.BossParameters.Single(b => b.Position == level.RoomNum).EnemyCandidate;
         Assert.Equal(Play.Managers<EnemyManager>().GetData(candidates[dungeon.BossID % 3]).Name, boss);
-        var info = DungeonCreater.Create(0, 0, 0, 4, 2)[1] as DungeonEventRandom;
+        var info = DungeonCreater.Create(0, 0, 0, level.InfomationFloor, 2)[1] as DungeonEventRandom;
         Assert.Equal(Defs.RANDOM_EVENT_ID.Infomation, info.RandomEventID);
         Assert.Null(GameHost.Find("Canvas/BossInfo/Button"));
 

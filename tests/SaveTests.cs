@@ -70,7 +70,8 @@ public class SaveTests
         var dungeon = Play.Managers<DungeonManager>();
         for (int level = 0; level < 2; level++)
         {
-            for (int i = 0; i < 6; i++) dungeon.OnMove(DungeonManager.DungeonMoveType.left);
+            int rooms = Resources.Load<DungeonData>("DungeonData").DungeonParameterList[0].LevelParameters[level].RoomNum;
+            for (int i = 0; i <= rooms; i++) dungeon.OnMove(DungeonManager.DungeonMoveType.left);
             Play.Managers<GameManager>().EnterMoveState();   // the level's boss is beaten
             if (level == 1) break;
             FinishRoom();
