@@ -68,10 +68,15 @@ public class SaveTests
     {
         Play.NewRun();
         var dungeon = Play.Managers<DungeonManager>();
+        var levels = Resources.Load<DungeonData>("DungeonData").DungeonParameterList[0].LevelParameters;
+        int midBoss = levels[0].BossParameters.Min(b => b.Position);
+        while (dungeon.DungeonPosition <= midBoss) dungeon.OnMove(DungeonManager.DungeonMoveType.left);
+        Play.Managers<GameManager>().EnterMoveState();   // the room after the mid-boss is the checkpoint
+        Assert.True(Saved(SaveLoadManager.SaveDataType.forContinue));
+        Saves.ClearSaveData(SaveLoadManager.SaveDataType.forContinue);
         for (int level = 0; level < 2; level++)
         {
-            int rooms = Resources.Load<DungeonData>("DungeonData").DungeonParameterList[0].LevelParameters[level].RoomNum;
-            for (int i = 0; i <= rooms; i++) dungeon.OnMove(DungeonManager.DungeonMoveType.left);
+            while (dungeon.DungeonPosition <= levels[level].RoomNum) dungeon.OnMove(DungeonManager.DungeonMoveType.left);
             Play.Managers<GameManager>().EnterMoveState();   // the level's boss is beaten
             if (level == 1) break;
             FinishRoom();
