@@ -1,7 +1,6 @@
 // Stands in for the Google Mobile Ads plug-in (3.x shape), the parts src/GoogleMobileAds lacks.
 // Nothing goes online: a request loads at once, and each Show/Hide prints what the player would see.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -12,21 +11,17 @@ namespace GoogleMobileAds.Api
 
     public class AdRequest
     {
-        public List<string> TestDevices { get; } = new List<string>();
-
         public class Builder
         {
             readonly AdRequest request = new AdRequest();
-            public Builder AddTestDevice(string deviceId) { request.TestDevices.Add(deviceId); return this; }
+            public Builder AddTestDevice(string deviceId) => this;
             public AdRequest Build() => request;
         }
     }
 
     public class AdSize
     {
-        public AdSize(int width, int height) { Width = width; Height = height; }
-        public int Width { get; }
-        public int Height { get; }
+        public AdSize(int width, int height) { }
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
@@ -44,9 +39,7 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        public static BannerView Latest { get; internal set; }  // the last banner made, for the host
-
-        public BannerView(string adUnitId, AdSize adSize, int x, int y) { Latest = this; }
+        public BannerView(string adUnitId, AdSize adSize, int x, int y) { }
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;

@@ -9,14 +9,6 @@ using Xunit;
 /// <summary>Battles started from the main scene's debug panel, and the rules they rest on.</summary>
 public class BattleTests
 {
-    public static string Text(string path) => Regex.Replace(GameHost.Find(path)?.GetComponent<Text>().text ?? "", "<[^>]*>", "");
-
-    public static void Fight(int enemy)
-    {
-        GameHost.Find("Canvas/Debug/Enemies").GetComponent<Dropdown>().value = enemy;
-        Play.Tap("Canvas/Debug/Fight");
-    }
-
     public static Enemy NewEnemy(int id) => new Enemy(Resources.Load<EnemyData>("EnemyData").EnemyParameterList[id], 0);
 
     static EffectParameter Param(Defs.EFFECTS id, int value, int time) =>
@@ -27,13 +19,13 @@ public class BattleTests
     {
         Play.NewRun();
         UnityEngine.Random.InitState(3);
-        Fight(0);
-        Assert.Equal("10", Text("Canvas/Battle/Enemy/HP"));
-        Assert.Equal("5", Text("Canvas/Battle/DamageForesee/Value"));
+        Play.Fight(0);
+        Assert.Equal("10", Play.Text("Canvas/Battle/Enemy/HP"));
+        Assert.Equal("5", Play.Text("Canvas/Battle/DamageForesee/Value"));
         // The enemy's next attack shows its base damage; the player's DEF of 1 takes it off.
-        int hit = int.Parse("0" + Regex.Match(Text("Canvas/Battle/Enemy/Next"), @"\d*$").Value);
+        int hit = int.Parse("0" + Regex.Match(Play.Text("Canvas/Battle/Enemy/Next"), @"\d*$").Value);
         Play.Tap("Canvas/Battle/Fight");
-        Assert.Equal("5", Text("Canvas/Battle/Enemy/HP"));
+        Assert.Equal("5", Play.Text("Canvas/Battle/Enemy/HP"));
         Assert.Equal(20 - Mathf.Max(0, hit - 1), Play.Player.GetHP());
         Play.Tap("Canvas/Battle/Fight");
         Runtime.Wait(1f);
@@ -41,11 +33,11 @@ public class BattleTests
         Assert.Null(GameHost.Find("Canvas/Battle/Fight"));
         Assert.InRange(Play.Player.Money, 101, 109);
         Assert.Equal(3, GameHost.Look().Split('\n').Count(l => l.Contains("Name: 能力値上昇")));
-        int hpMax = Play.Player.GetHPMax(), gain = int.Parse(Text("Canvas/RewardUI/RewardButton(Clone)/Status/HP"));
+        int hpMax = Play.Player.GetHPMax(), gain = int.Parse(Play.Text("Canvas/RewardUI/RewardButton(Clone)/Status/HP"));
         Play.Tap("Canvas/RewardUI/RewardButton(Clone)");
         Assert.Equal(hpMax + gain, Play.Player.GetHPMax());
         Assert.DoesNotContain("能力値上昇", GameHost.Look());
-        Assert.NotEqual("", Text("Canvas/RewardUI/RewardButton(Clone)/Name"));
+        Assert.NotEqual("", Play.Text("Canvas/RewardUI/RewardButton(Clone)/Name"));
         Play.Tap("Canvas/RewardUI/Skip");
         Play.Tap("Canvas/Balloon/Yes");
         Assert.Null(GameHost.Find("Canvas/RewardUI"));
@@ -127,7 +119,7 @@ public class BattleTests
         Play.NewRun();
         UnityEngine.Random.InitState(1);
         Play.Player.characterStatus.ChangeDEF(50);
-        Fight(0);
+        Play.Fight(0);
         var enemy = Play.Managers<BattleManager>().GetEnemy();
         enemy.AddSkillEffect(new Effect(Defs.EFFECTS.poison, 0, 5));
         Play.Player.AddSkillEffect(new Effect(Defs.EFFECTS.poison, 0, 5));
@@ -143,7 +135,7 @@ public class BattleTests
         UnityEngine.Random.InitState(2);
         Play.Player.characterStatus.ChangeATK(-5);
         Play.Player.characterStatus.ChangeDEF(50);
-        Fight(0);
+        Play.Fight(0);
         for (int i = 0; i < 5; i++) Play.Tap("Canvas/Battle/Fight");
         Assert.Equal(69, Play.Managers<BattleManager>().GetEnemy().NextAttack.ID);
     }

@@ -10,8 +10,6 @@ using Xunit;
 /// <summary>The player's death, the result it opens, and its buttons.</summary>
 public class GameOverTests
 {
-    static SaveLoadManager Saves => GameObject.Find("SaveLoadManager").GetComponent<SaveLoadManager>();
-
     /// <summary>Taps Fight until the death animation has opened the result.</summary>
     static void FightToTheEnd()
     {
@@ -27,8 +25,8 @@ public class GameOverTests
     public void DeathOpensTheResultWithWhereAndByWhatClearsTheAutosaveAndSharesAndLeavesForTheTitle()
     {
         Play.NewRun();
-        Saves.DoSave(SaveLoadManager.SaveDataType.autoSave);
-        BattleTests.Fight(34);                               // the hydra, a boss
+        Play.Saves.DoSave(SaveLoadManager.SaveDataType.autoSave);
+        Play.Fight(34);                               // the hydra, a boss
         Play.Player.ChangeHP(-19, Defs.DAMAGE_TYPE.normal);
         var hydra = Play.Managers<BattleManager>().GetEnemy();
         string attack = hydra.NextAttack.Name;
@@ -38,7 +36,7 @@ public class GameOverTests
         Assert.Equal("《試練の洞窟》浅き洞 0部屋目にて、" + Environment.NewLine + "ヒドラの" + attack + "を受け死亡した",
             GameHost.Find("Canvas/GameOverResult/Record").GetComponent<Text>().text);
         Assert.Same(hydra.GetSprite(), GameHost.Find("Canvas/GameOverResult/EnemyImage").GetComponent<Image>().sprite);
-        Assert.Equal("コンティニュー", BattleTests.Text("Canvas/GameOverResult/Retry/Text"));
+        Assert.Equal("コンティニュー", Play.Text("Canvas/GameOverResult/Retry/Text"));
         Assert.False(File.Exists(SaveLoadManager.GetPath(SaveLoadManager.SaveDataType.autoSave)));
 
         var output = new StringWriter();
@@ -63,7 +61,7 @@ public class GameOverTests
         Play.NewRun();
         Play.Player.characterStatus.ChangeATK(-5);
         Play.Player.characterStatus.ChangeDEF(50);
-        BattleTests.Fight(0);
+        Play.Fight(0);
         Play.Player.ChangeHP(-19, Defs.DAMAGE_TYPE.normal);
         Play.Player.AddSkillEffect(new Effect(effect, 0, time));
         for (int i = 0; i < turnsSurvived; i++) Play.Tap("Canvas/Battle/Fight");
@@ -81,11 +79,11 @@ public class GameOverTests
         PlayerPrefs.SetInt("GROVAL_CLEARED_NORMAL", 1);
         Play.NewRun(difficulty, "Warrior", data);
         Play.Player.ChangeHP(-5, Defs.DAMAGE_TYPE.normal);
-        Saves.DoSave(SaveLoadManager.SaveDataType.forContinue);
-        BattleTests.Fight(34);
+        Play.Saves.DoSave(SaveLoadManager.SaveDataType.forContinue);
+        Play.Fight(34);
         Play.Player.ChangeHP(-14, Defs.DAMAGE_TYPE.normal);
         FightToTheEnd();
-        Assert.Equal(difficulty == "Normal" ? "コンティニュー" : "もう一度", BattleTests.Text("Canvas/GameOverResult/Retry/Text"));
+        Assert.Equal(difficulty == "Normal" ? "コンティニュー" : "もう一度", Play.Text("Canvas/GameOverResult/Retry/Text"));
 
         var loaded = new List<string>();
         SceneManager.sceneLoaded += (scene, mode) => loaded.Add(scene.name);

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -37,6 +39,18 @@ public static class Play
     public static T Managers<T>() where T : Component => GameObject.Find("Managers").GetComponent<T>();
 
     public static Player Player => Managers<PlayerManager>().GetPlayer();
+
+    public static SaveLoadManager Saves => GameObject.Find("SaveLoadManager").GetComponent<SaveLoadManager>();
+
+    /// <summary>The text at that path without its rich-text tags; empty when there is none.</summary>
+    public static string Text(string path) => Regex.Replace(GameHost.Find(path)?.GetComponent<Text>().text ?? "", "<[^>]*>", "");
+
+    /// <summary>A battle with that enemy, from the debug panel.</summary>
+    public static void Fight(int enemy)
+    {
+        GameHost.Find("Canvas/Debug/Enemies").GetComponent<Dropdown>().value = enemy;
+        Tap("Canvas/Debug/Fight");
+    }
 
     /// <summary>From the first start through the settings and the loading screen to the main scene.</summary>
     public static void NewRun(string difficulty = "Normal", string job = "Warrior", string dataPath = null)

@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>Job 5: the reward window after a battle and from treasure, and the draws behind it.</summary>
 public class RewardTests
 {
-    static string TextOf(string path) => GameHost.Find(path).GetComponent<UnityEngine.UI.Text>().text;
-
     static void OpenTreasure(params PlayerObj[] objs) => new DungeonEventTreasure(objs.ToList()).DoEvent(Play.Player);
 
     [Fact]
@@ -26,29 +24,29 @@ public class RewardTests
 
         const string first = "Canvas/RewardUI/RewardButton(Clone)";
         Assert.NotNull(GameHost.Find(first + "@3"));
-        int hp = int.Parse(TextOf(first + "/Status/HP")), atk = int.Parse(TextOf(first + "/Status/ATK")), def = int.Parse(TextOf(first + "/Status/DEF"));
+        int hp = int.Parse(Play.Text(first + "/Status/HP")), atk = int.Parse(Play.Text(first + "/Status/ATK")), def = int.Parse(Play.Text(first + "/Status/DEF"));
         Play.Tap(first);
         Assert.Equal((20 + hp, 5 + atk, 1 + def), (Play.Player.GetHPMax(), Play.Player.GetAtk(), Play.Player.GetDef()));
 
         // The item or skill: a long press describes it, "取得" takes it; its kind is full, so an owned one must go.
         Assert.Null(GameHost.Find(first + "@2"));
-        string name = TextOf(first + "/Name");
+        string name = Play.Text(first + "/Name");
         GameHost.Run("hold " + first);
-        Assert.Contains(name, TextOf("Canvas/Balloon/Text"));
-        Assert.Equal("取得", TextOf("Canvas/Balloon/Yes/Text"));
+        Assert.Contains(name, Play.Text("Canvas/Balloon/Text"));
+        Assert.Equal("取得", Play.Text("Canvas/Balloon/Yes/Text"));
         Play.Tap("Canvas/Balloon/Yes");
-        string guide = TextOf("Canvas/TouchGuide/Text");
+        string guide = Play.Text("Canvas/TouchGuide/Text");
         string slot = guide.Contains("アイテム") ? "Canvas/Inventory/ItemArea/ItemButton0" : "Canvas/Inventory/SkillArea/SkillButton0";
-        string owned = TextOf(slot + "/Text");
+        string owned = Play.Text(slot + "/Text");
 
         Play.Tap("Canvas/TouchScreen");
         Assert.Null(GameHost.Find("Canvas/TouchScreen"));
         Assert.NotNull(GameHost.Find(first));
-        Assert.Equal(owned, TextOf(slot + "/Text"));
+        Assert.Equal(owned, Play.Text(slot + "/Text"));
 
         Play.Tap(first);
         Play.Tap(slot);
-        Assert.Equal(name, TextOf(slot + "/Text"));
+        Assert.Equal(name, Play.Text(slot + "/Text"));
         Assert.Null(GameHost.Find("Canvas/RewardUI"));
         Assert.NotNull(GameHost.Find("Canvas/Dungeon"));
         Assert.True(Play.Managers<GameManager>().IsAllowMoveButton());
@@ -87,7 +85,7 @@ public class RewardTests
         Play.Tap("Canvas/RewardUI/Skip");
         if (alert)
         {
-            Assert.Contains("スキップします", TextOf("Canvas/Balloon/Text"));
+            Assert.Contains("スキップします", Play.Text("Canvas/Balloon/Text"));
             Assert.NotNull(GameHost.Find("Canvas/RewardUI"));
             Play.Tap("Canvas/Balloon/Yes");
         }

@@ -10,8 +10,6 @@ using Xunit;
 /// <summary>Job 11: the autosave, the continue-save and the debug slot.</summary>
 public class SaveTests
 {
-    static SaveLoadManager Saves => GameObject.Find("SaveLoadManager").GetComponent<SaveLoadManager>();
-
     static bool Saved(SaveLoadManager.SaveDataType type) => File.Exists(SaveLoadManager.GetPath(type));
 
     /// <summary>What the player sees of the run: top line, own panel, inventory and the path buttons.</summary>
@@ -73,7 +71,7 @@ public class SaveTests
         while (dungeon.DungeonPosition <= midBoss) dungeon.OnMove(DungeonManager.DungeonMoveType.left);
         Play.Managers<GameManager>().EnterMoveState();   // the room after the mid-boss is the checkpoint
         Assert.True(Saved(SaveLoadManager.SaveDataType.forContinue));
-        Saves.ClearSaveData(SaveLoadManager.SaveDataType.forContinue);
+        Play.Saves.ClearSaveData(SaveLoadManager.SaveDataType.forContinue);
         for (int level = 0; level < 2; level++)
         {
             while (dungeon.DungeonPosition <= levels[level].RoomNum) dungeon.OnMove(DungeonManager.DungeonMoveType.left);
@@ -94,8 +92,8 @@ public class SaveTests
     {
         var data = Play.NewDataPath();
         Play.NewRun("Normal", "Warrior", data);
-        Saves.DoSave(SaveLoadManager.SaveDataType.autoSave);
-        Saves.DoSave(SaveLoadManager.SaveDataType.forContinue);
+        Play.Saves.DoSave(SaveLoadManager.SaveDataType.autoSave);
+        Play.Saves.DoSave(SaveLoadManager.SaveDataType.forContinue);
         Random.InitState(1);
         GameHost.Run("pick Canvas/Debug/Enemies 47");   // 神龍
         Play.Tap("Canvas/Debug/Fight");
@@ -124,7 +122,7 @@ public class SaveTests
         }
         Play.Player.ChangeMoney(50);
 
-        Assert.Equal(loads, Saves.DoLoad());
+        Assert.Equal(loads, Play.Saves.DoLoad());
         Assert.Equal(money, Play.Player.Money);
     }
 

@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>Job 6: the shop room.</summary>
 public class ShopTests
 {
-    static string TextOf(string path) => GameHost.Find(path).GetComponent<UnityEngine.UI.Text>().text;
-
     static bool Held(string path) => GameHost.Look().Contains("button " + path + " [off]");
 
     [Fact]
@@ -26,11 +24,11 @@ public class ShopTests
 
         const string shop = "Canvas/ShopUI/ShopButton(Clone)";
         // 30, 40 and 60 gold, a fifth off with the bargain book.
-        Assert.Equal(new[] { "24", "32", "48" }, new[] { TextOf(shop + "/Cost"), TextOf(shop + "@2/Cost"), TextOf(shop + "@3/Cost") });
+        Assert.Equal(new[] { "24", "32", "48" }, new[] { Play.Text(shop + "/Cost"), Play.Text(shop + "@2/Cost"), Play.Text(shop + "@3/Cost") });
 
         Play.Tap(shop + "@2");
         Assert.Equal(68, player.Money);
-        Assert.Equal("渾身斬り", TextOf("Canvas/Inventory/SkillArea/SkillButton0/Text"));
+        Assert.Equal("渾身斬り", Play.Text("Canvas/Inventory/SkillArea/SkillButton0/Text"));
         Assert.NotNull(GameHost.Find("Canvas/ShopUI/SoldOut(Clone)"));
         Assert.True(Held(shop + "@2"));
 

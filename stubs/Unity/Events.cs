@@ -15,7 +15,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() => calls.Clear();
         protected void Add(Delegate d) => calls.Add(d);
-        protected void Remove(Delegate d) => calls.Remove(d);
         protected Delegate[] Calls() => calls.ToArray();
     }
 
@@ -23,7 +22,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke() { foreach (UnityAction d in Calls()) d(); }
     }
 
@@ -31,7 +29,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> d in Calls()) d(arg0); }
     }
 }

@@ -100,7 +100,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
 
         public Vector3 position
         {

@@ -64,11 +64,7 @@ namespace UnityEngine
                 foreach (var (s, d) in pairs) CopyFields(s, d, map);
                 copy.name = srcRoot.name + "(Clone)";
                 copy.transform.Link(parent);
-                if (placed)
-                {
-                    copy.transform.position = pos;
-                    copy.transform.localRotation = rot;
-                }
+                if (placed) copy.transform.position = pos;
             }
             finally { Runtime.holding--; }
             Runtime.RefreshTree(copy);
@@ -82,7 +78,6 @@ namespace UnityEngine
             map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localScale = src.transform.localScale;
-            go.transform.localRotation = src.transform.localRotation;
             foreach (var c in src.comps)
             {
                 if (c is Transform || c.dead) continue;

@@ -68,7 +68,6 @@ namespace StandIn
             SceneManager.ClearHandlers();
             UnityEngine.Random.InitState(Environment.TickCount);
             GoogleMobileAds.Api.RewardBasedVideoAd.instance = null;
-            GoogleMobileAds.Api.BannerView.Latest = null;
             dataPath = persistentDataPath;
             if (dataPath != null) Directory.CreateDirectory(dataPath);
             PlayerPrefs.Reload();

@@ -12,7 +12,6 @@ namespace UnityEngine
         internal int readyFrame;
 
         public float progress => done ? 1f : 0.9f;
-        public bool isDone => done;
 
         public bool allowSceneActivation
         {
