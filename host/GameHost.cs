@@ -87,7 +87,7 @@ public static class GameHost
         return w.ToString();
     }
 
-    /// <summary>Carries out one command line; returns what it prints, or null on quit.</summary>
+    /// <summary>Carries out one command line; returns what it prints, or null on quit or when the game quits.</summary>
     public static string Run(string line)
     {
         int hash = line.IndexOf('#');
@@ -133,6 +133,7 @@ public static class GameHost
             default:
                 return "unknown command: " + verb + " (look, tap, hold, slide, pick, wait, quit)\n";
         }
+        if (Runtime.QuitRequested) return null;
         Runtime.Wait(SettleSeconds);
         return "";
     }

@@ -1,21 +1,13 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class AdTests : IDisposable
+public class AdTests
 {
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter seen = new StringWriter();
+    static string LastBanner(string seen) => seen.Split('\n').Last(l => l.StartsWith("[ad] banner")).Trim();
 
-    public AdTests() => Console.SetOut(seen);
-
-    public void Dispose() => Console.SetOut(console);
-
-    string LastBanner() => seen.ToString().Split('\n').Last(l => l.StartsWith("[ad] banner")).Trim();
-
-    int Interstitials() => seen.ToString().Split('\n').Count(l => l.StartsWith("[ad] interstitial"));
+    static int Interstitials(string seen) => seen.Split('\n').Count(l => l.StartsWith("[ad] interstitial"));
 
     [Fact]
     public void TheRewardVideoRemovesAdsSoTheBannerStaysHiddenAfterABattle()
@@ -29,30 +21,33 @@ public class AdTests : IDisposable
         Play.Tap("Canvas/InGameShop/Window/Close");
 
         UnityEngine.Random.InitState(3);
-        Play.Tap("Canvas/Debug/Fight");
-        Assert.Equal("[ad] banner hidden", LastBanner());
-        for (int i = 0; i < 10 && GameHost.Find("Canvas/Battle/Fight") != null; i++) Play.Tap("Canvas/Battle/Fight");
-        while (GameHost.Find("Canvas/RewardUI/Skip") != null)
+        Assert.Equal("[ad] banner hidden", LastBanner(Play.Printed(() => Play.Tap("Canvas/Debug/Fight"))));
+        var seen = Play.Printed(() =>
         {
-            Play.Tap("Canvas/RewardUI/Skip");
-            Play.Tap("Canvas/Balloon/Yes");
-        }
+            for (int i = 0; i < 10 && GameHost.Find("Canvas/Battle/Fight") != null; i++) Play.Tap("Canvas/Battle/Fight");
+            while (GameHost.Find("Canvas/RewardUI/Skip") != null)
+            {
+                Play.Tap("Canvas/RewardUI/Skip");
+                Play.Tap("Canvas/Balloon/Yes");
+            }
+        });
         Assert.True(Play.Managers<GameManager>().IsAllowMoveButton());
-        Assert.Equal("[ad] banner hidden", LastBanner());
+        Assert.DoesNotContain("[ad] banner shown", seen);
     }
 
     [Fact]
     public void TheBannerShowsOnlyOnceEveryKeyThatHidItShowsItAgain()
     {
         Play.NewRun();
-        BannerUI.SetShowAd(true, "GameManager");  // as the walk does: a run left in battle keeps its key
-        BannerUI.SetShowAd(false, "A");
-        BannerUI.SetShowAd(false, "A");
-        BannerUI.SetShowAd(false, "B");
-        BannerUI.SetShowAd(true, "A");
-        Assert.Equal("[ad] banner hidden", LastBanner());
-        BannerUI.SetShowAd(true, "B");
-        Assert.Equal("[ad] banner shown", LastBanner());
+        Assert.Equal("[ad] banner hidden", LastBanner(Play.Printed(() =>
+        {
+            BannerUI.SetShowAd(true, "GameManager");  // as the walk does: a run left in battle keeps its key
+            BannerUI.SetShowAd(false, "A");
+            BannerUI.SetShowAd(false, "A");
+            BannerUI.SetShowAd(false, "B");
+            BannerUI.SetShowAd(true, "A");
+        })));
+        Assert.Equal("[ad] banner shown", LastBanner(Play.Printed(() => BannerUI.SetShowAd(true, "B"))));
     }
 
     [Fact]
@@ -60,12 +55,7 @@ public class AdTests : IDisposable
     {
         Play.NewRun();
         int goneOn = 0;
-        var shown = Enumerable.Range(0, 4).Select(_ =>
-        {
-            int before = Interstitials();
-            AddIDGetter.RequestInterstitialAd(() => goneOn++);
-            return Interstitials() > before;
-        }).ToArray();
+        var shown = Enumerable.Range(0, 4).Select(_ => Interstitials(Play.Printed(() => AddIDGetter.RequestInterstitialAd(() => goneOn++))) > 0).ToArray();
         Assert.Equal(new[] { false, true, false, true }, shown);
         Assert.Equal(4, goneOn);
     }
@@ -80,9 +70,9 @@ public class AdTests : IDisposable
         PlayerPrefs.SetString("REMOVE_AD_DATE", DateTime.Now.AddHours(hours).ToString());
         PlayerPrefs.SetInt("AD_SHOW_COUNT", 0);
         bool goneOn = false;
-        AddIDGetter.RequestInterstitialAd(() => goneOn = true);
+        var seen = Play.Printed(() => AddIDGetter.RequestInterstitialAd(() => goneOn = true));
         Assert.True(goneOn);
-        Assert.Equal(removed ? 0 : 1, Interstitials());
+        Assert.Equal(removed ? 0 : 1, Interstitials(seen));
 
         string reason = "";
         Assert.Equal(!removed, AddIDGetter.IsAbleToShowRewardAd(ref reason));

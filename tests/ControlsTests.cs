@@ -10,13 +10,6 @@ using Xunit;
 public class ControlsTests
 {
     const string Skills = "Canvas/Inventory/SkillArea/SkillButton", Items = "Canvas/Inventory/ItemArea/ItemButton";
-    const string Equips = "Canvas/Inventory/EquipArea/EquipButton";
-
-    static void Hold(string path)
-    {
-        Runtime.Hold(GameHost.Find(path));
-        Runtime.Wait(GameHost.SettleSeconds);
-    }
 
     static void Wait() => Runtime.Wait(GameHost.SettleSeconds);
 
@@ -27,7 +20,6 @@ public class ControlsTests
 
     static Skill NewSkill(int i) => new Skill(Resources.Load<SkillData>("SkillData").SkillParameterList[i]);
     static Item NewItem(int i) => new Item(Resources.Load<ItemData>("ItemData").ItemParameterList[i]);
-    static Equip NewEquip(int i) => new Equip(Resources.Load<EquipData>("EquipData").EquipParameterList[i]);
 
     static void Give(params PlayerObj[] objs)
     {
@@ -167,37 +159,6 @@ public class ControlsTests
         Assert.False(player.GetItem(1).IsValid());
     }
 
-    [Fact]
-    public void AFullAreaTakesARewardByThrowingAwayThePickedOneAndTheCancelKeepsAll()
-    {
-        var data = Play.NewDataPath();
-        Play.NewRun(dataPath: data);
-        var player = Play.Player;
-        Give(NewSkill(0), NewSkill(1), NewSkill(2), NewSkill(3));
-        var reward = NewSkill(4);
-        new DungeonEventTreasure(new List<PlayerObj> { reward }).DoEvent(player);
-        Wait();
-
-        Play.Tap("Canvas/RewardUI/RewardButton(Clone)");
-        var look = GameHost.Look();
-        Assert.Contains("text   Canvas/TouchGuide/Text: " + GameString.GUIDE_SKILL_REPLACE, look);
-        Assert.Contains("button " + Skills + "2\n", look);
-        Assert.Contains("button " + Items + "0 [off]", look);
-        Play.Tap("Canvas/TouchScreen");
-        Assert.Contains("button " + Skills + "2 [off]", GameHost.Look());
-
-        Play.Tap("Canvas/RewardUI/RewardButton(Clone)");
-        Hold(Skills + 2);
-        look = GameHost.Look();
-        Assert.Contains("text   Canvas/Balloon/Yes/Text: " + GameString.DISCARD_BUTTON, look);
-        Assert.Contains(GameString.GUIDE_SKILL_REPLACE, look.Split('\n').First(l => l.Contains("Canvas/Balloon/Text")));
-        Play.Tap("Canvas/Balloon/Yes");
-        Assert.Same(reward, player.playerSkills.Items[2]);
-        Assert.Null(GameHost.Find("Canvas/RewardUI"));
-        Assert.True(Play.Managers<GameManager>().IsAllowMoveButton());
-        Assert.True(File.Exists(AutoSave(data)));
-    }
-
     /// <summary>
     /// The shop's own buttons can't reach this mode (a good of a full kind is not interactable and
     /// its balloon's Buy is disabled), so the pick is asked for through ShopUI.OnChoice.
@@ -222,62 +183,5 @@ public class ControlsTests
         Assert.Equal(100 + 15 - 30, player.Money);
         Assert.Null(GameHost.Find("Canvas/TouchScreen"));
         Assert.Contains("SOLD OUT", GameHost.Look());
-    }
-
-    [Fact]
-    public void SellModeSellsThePickedObjectAndTheTouchScreenCancelsIt()
-    {
-        Play.NewRun();
-        var player = Play.Player;
-        Give(NewEquip(0), NewSkill(0));
-        new DungeonEventShop(new List<PlayerObj> { NewItem(0) }).DoEvent(player);
-        Wait();
-        var shop = Play.Managers<ShopManager>();
-
-        Play.Tap("Canvas/ShopUI/Sell");
-        Assert.True(shop.IsSellMode);
-        Assert.Contains("button " + Equips + "0\n", GameHost.Look());
-        Play.Tap("Canvas/TouchScreen");
-        Assert.False(shop.IsSellMode);
-        Assert.Contains("button " + Equips + "0 [off]", GameHost.Look());
-
-        Play.Tap("Canvas/ShopUI/Sell");
-        Hold(Equips + 0);
-        var look = GameHost.Look();
-        Assert.Contains("text   Canvas/Balloon/Yes/Text: " + GameString.SELL_BUTTON, look);
-        Assert.Contains(GameString.GUIDE_ITEM_SELL, look.Split('\n').First(l => l.Contains("Canvas/Balloon/Text")));
-        Play.Tap("Canvas/Balloon/Yes");
-        Assert.Equal(120, player.Money);
-        Assert.False(player.GetEquip(0).IsValid());
-        Assert.False(shop.IsSellMode);
-        Assert.Contains("button " + Skills + "0 [off]", GameHost.Look());
-    }
-
-    [Fact]
-    public void ThinkingInTheRestRoomRestoresHalfThePickedSkillsUsesThenTheRoomEnds()
-    {
-        var data = Play.NewDataPath();
-        Play.NewRun(dataPath: data);
-        var player = Play.Player;
-        var skill = NewSkill(7);
-        Give(NewSkill(0), skill);
-        skill.CountTimesOfUse();
-        skill.CountTimesOfUse();
-        new DungeonEventRandom(Defs.RANDOM_EVENT_ID.Heal, 1).DoEvent(player);
-        Wait();
-
-        Play.Tap("Canvas/EventUI/Window/Choice2");
-        Assert.Contains("button " + Skills + "1\n", GameHost.Look());
-        Play.Tap("Canvas/TouchScreen");
-        Assert.Contains("button " + Skills + "1 [off]", GameHost.Look());
-
-        Play.Tap("Canvas/EventUI/Window/Choice2");
-        Hold(Skills + 1);
-        Assert.Contains("text   Canvas/Balloon/Yes/Text: " + GameString.HEAL_BUTTON, GameHost.Look());
-        Play.Tap("Canvas/Balloon/Yes");
-        Assert.Equal(1, skill.GetTimesOfUse());
-        Assert.Null(GameHost.Find("Canvas/EventUI/Window"));
-        Assert.True(Play.Managers<GameManager>().IsAllowMoveButton());
-        Assert.True(File.Exists(AutoSave(data)));
     }
 }

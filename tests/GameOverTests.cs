@@ -39,13 +39,9 @@ public class GameOverTests
         Assert.Equal("コンティニュー", Play.Text("Canvas/GameOverResult/Retry/Text"));
         Assert.False(File.Exists(SaveLoadManager.GetPath(SaveLoadManager.SaveDataType.autoSave)));
 
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try { Play.Tap("Canvas/GameOverResult/Share"); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("[share] 今回の到達深度はここ！　#BraveThePit", output.ToString());
-        Assert.Matches(@"\[share\] image: " + System.Text.RegularExpressions.Regex.Escape(Application.persistentDataPath) + @"/ScreenShot\d{14}\.png", output.ToString());
+        var shared = Play.Printed(() => Play.Tap("Canvas/GameOverResult/Share"));
+        Assert.Contains("[share] " + GameString.GAMEOVER_TWITTER, shared);
+        Assert.Matches(@"\[share\] image: " + System.Text.RegularExpressions.Regex.Escape(Application.persistentDataPath) + @"/ScreenShot\d{14}\.png", shared);
 
         Play.Tap("Canvas/GameOverResult/Title");
         Runtime.Wait(1f);

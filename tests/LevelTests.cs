@@ -129,8 +129,8 @@ public class LevelTests
         Assert.Equal(new[] { stats.enemyDefeated, stats.damageDealed, stats.damageTaken, stats.battleTurnPassed, stats.blockedDamage, stats.goldEarned, stats.goldUsed }.Select(v => v.ToString()),
             new[] { "enemyDefeated", "damageDealed", "damageTaken", "turns", "damageBlocked", "moneyEarned", "moneyUsed" }.Select(shown));
 
-        var shared = Printed(() => Play.Tap("Canvas/Share"));
-        Assert.Contains("#BraveThePit", shared);
+        var shared = Play.Printed(() => Play.Tap("Canvas/Share"));
+        Assert.Contains(GameString.GAMEOVER_TWITTER, shared);
         Assert.Contains(".png", shared);
 
         Play.Tap("Canvas/Return");
@@ -144,22 +144,13 @@ public class LevelTests
     public void HardTakesThreeLevelsWithAnAdOnTheSecondChangeAndRecordsItsOwnClear()
     {
         Walk.Strong("Hard", "Priest");
-        Assert.DoesNotContain("interstitial", Printed(() => Walk.Until("Level: 獣の巣")));
-        Assert.Contains("interstitial", Printed(() => Walk.Until("Level: 魔王の間")));
+        Assert.DoesNotContain("interstitial", Play.Printed(() => Walk.Until("Level: 獣の巣")));
+        Assert.Contains("interstitial", Play.Printed(() => Walk.Until("Level: 魔王の間")));
         Walk.Until("Title: 勝利！");
         Assert.Equal(1, PlayerPrefs.GetInt("GROVAL_CLEARED_HARD"));
 
         Play.Tap("Canvas/EventUI/Window/Choice0");
         Assert.Equal("ending", Play.Scene);
         Assert.NotNull(GameHost.Find("Canvas/Buttons/Stats"));
-    }
-
-    static string Printed(Action act)
-    {
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try { act(); } finally { Console.SetOut(console); }
-        return output.ToString();
     }
 }

@@ -45,6 +45,16 @@ public static class Play
     /// <summary>The text at that path without its rich-text tags; empty when there is none.</summary>
     public static string Text(string path) => Regex.Replace(GameHost.Find(path)?.GetComponent<Text>().text ?? "", "<[^>]*>", "");
 
+    /// <summary>What the action prints on the console.</summary>
+    public static string Printed(Action act)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { act(); } finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     /// <summary>A battle with that enemy, from the debug panel.</summary>
     public static void Fight(int enemy)
     {
@@ -63,7 +73,6 @@ public static class Play
         Tap("Canvas/Decide");
         Assert.Equal("gamestart", Scene);
         Tap("Canvas/Start");
-        Runtime.Wait(1f);
         Assert.Equal("main scene", Scene);
     }
 }

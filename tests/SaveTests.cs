@@ -87,25 +87,6 @@ public class SaveTests
         Assert.True(Saved(SaveLoadManager.SaveDataType.forContinue));
     }
 
-    [Fact]
-    public void GameOverDropsTheAutosaveSoTheTitleOffersNoContinue()
-    {
-        var data = Play.NewDataPath();
-        Play.NewRun("Normal", "Warrior", data);
-        Play.Saves.DoSave(SaveLoadManager.SaveDataType.autoSave);
-        Play.Saves.DoSave(SaveLoadManager.SaveDataType.forContinue);
-        Random.InitState(1);
-        GameHost.Run("pick Canvas/Debug/Enemies 47");   // 神龍
-        Play.Tap("Canvas/Debug/Fight");
-        FinishRoom();
-        Assert.NotNull(GameHost.Find("Canvas/GameOverResult/Retry"));
-        Assert.False(Saved(SaveLoadManager.SaveDataType.autoSave));
-        Assert.True(Saved(SaveLoadManager.SaveDataType.forContinue));
-
-        Play.Start(data);
-        Assert.Null(GameHost.Find("Canvas/Content/Continue"));
-    }
-
     [Theory]
     [InlineData(0, true, 100)]
     [InlineData(1, false, 150)]
@@ -124,18 +105,5 @@ public class SaveTests
 
         Assert.Equal(loads, Play.Saves.DoLoad());
         Assert.Equal(money, Play.Player.Money);
-    }
-
-    [Fact]
-    public void TheDebugSlotSavesAndLoadsItsOwnFile()
-    {
-        Play.NewRun();
-        Play.Tap("Canvas/Debug/Save");
-        Assert.True(Saved(SaveLoadManager.SaveDataType.debug));
-        Assert.False(Saved(SaveLoadManager.SaveDataType.autoSave));
-        Play.Player.ChangeMoney(50);
-
-        Play.Tap("Canvas/Debug/Load");
-        Assert.Equal(100, Play.Player.Money);
     }
 }

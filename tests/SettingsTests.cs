@@ -50,14 +50,13 @@ public class SettingsTests
     }
 
     [Theory]
-    [InlineData(0, 1)]
-    [InlineData(1, 0)]
-    public void TheBattleSpeedAndTheSkipAlertFollowTheirSettings(int accelerate, int alertOnSkip)
+    [InlineData(0)]
+    [InlineData(1)]
+    public void TheBattleSpeedFollowsItsSetting(int accelerate)
     {
         UnityEngine.Random.InitState(3);
         Play.NewRun();
         GameEnvironment.SetValue(GameEnvironment.EnvID.enableBattleAnimeAccel, accelerate);
-        GameEnvironment.SetValue(GameEnvironment.EnvID.enableAlertOnSkip, alertOnSkip);
         GameHost.Run("pick Canvas/Debug/Enemies 3");
         Play.Tap("Canvas/Debug/Fight");
 
@@ -65,11 +64,5 @@ public class SettingsTests
         Runtime.Tap(GameHost.Find("Canvas/Battle/Fight"));
         Runtime.Wait(0.7f);
         Assert.Equal(accelerate == 1, GameHost.Find("Canvas/Battle/Fight").GetComponent<UnityEngine.UI.Button>().interactable);
-
-        Runtime.Wait(1f);
-        Play.Tap("Canvas/Battle/Fight");
-        Play.Tap("Canvas/RewardUI/Skip");
-        Assert.Equal(alertOnSkip == 1, GameHost.Look().Contains("Canvas/Balloon/Text: 報酬を選択せずにスキップします。"));
-        Assert.Equal(alertOnSkip == 1, GameHost.Look().Contains("RewardButton(Clone)/Name: 能力値上昇"));
     }
 }

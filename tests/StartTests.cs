@@ -17,4 +17,27 @@ public class StartTests
         Play.Start(data);
         Assert.Equal("title", Play.Scene);
     }
+
+    [Fact]
+    public void NgOnThePrivacyWindowEndsTheProgramWithoutConsentSoTheNextStartAsksAgain()
+    {
+        var data = Play.Start();
+        Assert.Null(GameHost.Run("tap Canvas/PrivacyWindow/NG"));
+        Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("PRIVACY_OK_VER1"));
+
+        Play.Start(data);
+        Assert.Equal("privacy", Play.Scene);
+    }
+
+    [Fact]
+    public void ALookRightAfterALoadShowsTheSceneAsItsStartsAndFirstUpdateLeftIt()
+    {
+        Play.Start();
+        Play.Tap("Canvas/PrivacyWindow/OK");
+        Play.Tap("Canvas/Content/Start");
+        Play.Tap("Canvas/Decide");
+        Assert.DoesNotContain("Now Loading", GameHost.Look());
+        Play.Tap("Canvas/Start");
+        Assert.Contains("text   Canvas/Player/HP: 20", GameHost.Look());
+    }
 }

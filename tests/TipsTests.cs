@@ -55,4 +55,16 @@ public class TipsTests
         CloseTip(null);
         Assert.Equal(enableTips, PlayerPrefs.GetInt("TIPSbasic_reward"));
     }
+
+    [Fact]
+    public void TheFirstCheckpointShowsTheContinueTipAndTheAutosaveTipHasARoomOfItsOwn()
+    {
+        Walk.Strong("Normal", "Warrior");
+        var dungeon = Play.Managers<DungeonManager>();
+        int midBoss = Resources.Load<DungeonData>("DungeonData").DungeonParameterList[0].LevelParameters[0].BossParameters[0].Position;
+        Walk.Until("難易度Normalではコンティニューが可能");
+        Assert.Equal(midBoss + 1, dungeon.DungeonPosition);
+        Walk.Until("ゲームは一部屋ごとにオートセーブされる");
+        Assert.Equal(8, dungeon.DungeonPosition);
+    }
 }

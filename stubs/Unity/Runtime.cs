@@ -26,12 +26,15 @@ namespace StandIn
         static readonly List<(double at, Action act)> timers = new List<(double, Action)>();
         internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        internal static int holding, buildingAsset, frame, fixedSteps, releaseFrame = -1;
+        internal static int holding, buildingAsset, frame, fixedSteps, releaseFrame = -1, loadedFrame = -1;
         internal static double time;
         internal static bool inFrame, inFixed, busy;
         static string pendingLoad, dataPath;
 
         public static string ActiveSceneName { get; private set; } = "";
+
+        /// <summary>Set by Application.Quit: the host reads no further command.</summary>
+        public static bool QuitRequested { get; internal set; }
 
         internal static string DataPath
         {
@@ -60,11 +63,12 @@ namespace StandIn
             scenes.Clear(); prefabs.Clear(); timers.Clear(); loads.Clear();
             Resources.cache.Clear();
             holding = buildingAsset = frame = fixedSteps = 0;
-            releaseFrame = -1;
+            releaseFrame = loadedFrame = -1;
             time = 0;
             inFrame = inFixed = busy = false;
             pendingLoad = null;
             ActiveSceneName = "";
+            QuitRequested = false;
             SceneManager.ClearHandlers();
             UnityEngine.Random.InitState(Environment.TickCount);
             GoogleMobileAds.Api.RewardBasedVideoAd.instance = null;
@@ -105,7 +109,8 @@ namespace StandIn
         public static void Wait(float seconds)
         {
             double end = time + seconds;
-            while (time + 1e-6 < end) Frame();
+            // A wait does not end on the frame a scene loaded: the new scene starts and updates once more.
+            while (time + 1e-6 < end || loadedFrame == frame) Frame();
         }
 
         public static void Tap(GameObject go) => Press(go, 1);
@@ -158,7 +163,7 @@ namespace StandIn
                 loads.Remove(op);
                 name = op.scene;
             }
-            if (name != null) LoadNow(name);
+            if (name != null) { LoadNow(name); loadedFrame = frame; }
             if (op != null) op.done = true;
         }
 
