@@ -11,7 +11,7 @@ using static Build;
 /// </summary>
 public static partial class Scenes
 {
-    static readonly string[] RegistNames = { "fire", "ice", "thunder", "curse", "silence", "paralyze", "poison", "darkness" };
+    internal static readonly string[] RegistNames = { "fire", "ice", "thunder", "curse", "silence", "paralyze", "poison", "darkness" };
     static readonly string[] RegistCaptions = { "炎", "氷", "雷", "呪", "沈黙", "麻痺", "毒", "暗闇" };
 
     /// <summary>A closed window: WindowAnime with its Animator and CanvasGroup.</summary>

@@ -33,11 +33,11 @@ public static partial class Prefabs
         return Runtime.Prefab(name, root =>
         {
             root.AddComponent<Image>();
-            root.AddComponent<Button>();
+            var button = root.AddComponent<Button>();
             root.AddComponent<Canvas>();
             root.AddComponent<CanvasGroup>();
             Animators.Idle(root);
-            root.AddComponent<MoveButton>();
+            button.onClick.AddListener(root.AddComponent<MoveButton>().OnPush);
             var text = Label("Text", root.transform, label);
             var view = root.AddComponent(ui);
             if (ui == typeof(MoveButtonRandomUI) || ui == typeof(MoveButtonEnemyUI)) view.Set("textName", text);
@@ -152,7 +152,7 @@ public static partial class Prefabs
             var info = root.AddComponent<EnemyInfoUI>();
             var t = root.transform;
             var regist = Obj<RegistUIEnemy>("Regist", t);
-            foreach (var n in new[] { "fire", "ice", "thunder", "curse", "silence", "paralyze", "poison", "darkness" })
+            foreach (var n in Scenes.RegistNames)
                 regist.Set(n, Label(n, regist.transform));
             info.Set("enemyImage", Img("EnemyImage", t)).Set("nameEnemy", Label("Name", t)).Set("hp", Label("HP", t)).Set("atk", Label("ATK", t))
                 .Set("def", Label("DEF", t)).Set("attackPatternContent", Obj("Patterns", t)).Set("attackpatternPrefab", row).Set("window", window).Set("registUI", regist);

@@ -10,9 +10,6 @@ public class Attack
     public readonly List<EffectParameter> additionalEffectToOpponent;
     public readonly List<EffectParameter> additionalEffectToSelf;
     public readonly Defs.BATTLE_MOTION battleMotion;
-    // Whether the attack has power (callers pass Power > 0, or true for plain attacks); nothing
-    // reads it back.
-    public readonly bool hasPower;
 
     public Attack(int _strength, List<Defs.ELEMENTS> _elements, List<EffectParameter> toOpponent, List<EffectParameter> toSelf, Defs.BATTLE_MOTION motion, bool _hasPower)
     {
@@ -21,6 +18,5 @@ public class Attack
         additionalEffectToOpponent = toOpponent;
         additionalEffectToSelf = toSelf;
         battleMotion = motion;
-        hasPower = _hasPower;
     }
 }

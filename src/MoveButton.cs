@@ -12,13 +12,6 @@ public class MoveButton : MonoBehaviour
     // Rows behind the front are never given a move type, so their buttons do nothing.
     private bool hasMoveType = false;
 
-    // Start is called before the first frame update
-    void Start()
-    {
-        // Wired here rather than in the prefab, so every instance calls its own OnPush.
-        GetComponent<Button>().onClick.AddListener(OnPush);
-    }
-
     /// <summary>
     /// Set by the MoveButton*UI component of the same prefab from its SetData.
     /// </summary>
@@ -56,7 +49,7 @@ public class MoveButton : MonoBehaviour
         }
     }
 
-    void OnPush()
+    public void OnPush()
     {
         GameObject managers = GameObject.Find("Managers");
         // Nothing happens while a window, a battle or an animation is open.

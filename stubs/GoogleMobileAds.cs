@@ -24,16 +24,9 @@ namespace GoogleMobileAds.Api
         public AdSize(int width, int height) { }
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 
@@ -44,7 +37,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public bool IsShown { get; private set; }
+        bool shown;
 
         // A loaded banner appears on its own, as on a phone.
         public void LoadAd(AdRequest request)
@@ -55,15 +48,15 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (IsShown) return;
-            IsShown = true;
+            if (shown) return;
+            shown = true;
             Console.WriteLine("[ad] banner shown");
         }
 
         public void Hide()
         {
-            if (!IsShown) return;
-            IsShown = false;
+            if (!shown) return;
+            shown = false;
             Console.WriteLine("[ad] banner hidden");
         }
 
@@ -76,15 +69,9 @@ namespace GoogleMobileAds.Api
 
         public InterstitialAd(string adUnitId) { }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public void LoadAd(AdRequest request)
-        {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
+        public void LoadAd(AdRequest request) => loaded = true;
 
         public bool IsLoaded() => loaded;
 
@@ -124,7 +111,7 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             Console.WriteLine("[ad] reward video shown, watched to the end and closed");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

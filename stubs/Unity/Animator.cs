@@ -31,14 +31,12 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         readonly string state;
-        public AnimatorStateInfo(string state, float normalizedTime, float length)
+        public AnimatorStateInfo(string state, float normalizedTime)
         {
             this.state = state;
             this.normalizedTime = normalizedTime;
-            this.length = length;
         }
         public float normalizedTime { get; }
-        public float length { get; }
         public bool IsName(string name) => state != null && state == name;
     }
 
@@ -74,7 +72,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             float length = state?.length > 0 ? state.length : 1f;
-            return new AnimatorStateInfo(state?.name, stateTime / length, length);
+            return new AnimatorStateInfo(state?.name, stateTime / length);
         }
 
         internal void Tick(float dt)

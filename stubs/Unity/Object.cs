@@ -23,7 +23,6 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object o) => o is Object x ? this == x : o is null && dead;
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
@@ -36,7 +35,6 @@ namespace UnityEngine
             if (go is not null) go.transform.root.gameObject.ddol = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Cloner.Clone(original, null, false, default, default);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Clone(original, parent, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
             => Cloner.Clone(original, parent, true, position, rotation);

@@ -79,12 +79,9 @@ namespace StandIn
 
         public static void Boot(Assembly game)
         {
-            var found = new List<(MethodInfo m, RuntimeInitializeOnLoadMethodAttribute a)>();
             foreach (var t in game.GetTypes())
                 foreach (var m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() is { } a) found.Add((m, a));
-            foreach (var (m, _) in found.OrderBy(x => x.a.loadType == RuntimeInitializeLoadType.BeforeSceneLoad ? 0 : 1))
-                Safe(() => m.Invoke(null, null));
+                    if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>() != null) Safe(() => m.Invoke(null, null));
         }
 
         public static void RegisterScene(string name, Action build) => scenes[name] = build;

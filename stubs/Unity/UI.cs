@@ -33,14 +33,12 @@ namespace UnityEngine.UI
         public virtual Material material { get => mat ?? defaultMaterial; set => mat = value; }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         float fill = 1f;
         public Sprite sprite { get; set; }
@@ -75,7 +73,6 @@ namespace UnityEngine.UI
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
         float current;
-        public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
         public bool wholeNumbers { get; set; }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
@@ -85,7 +82,7 @@ namespace UnityEngine.UI
             get => current;
             set
             {
-                var v = Mathf.Clamp(value, minValue, maxValue);
+                var v = Mathf.Clamp(value, 0f, maxValue);
                 if (wholeNumbers) v = Mathf.Round(v);
                 if (v == current) return;
                 current = v;
@@ -100,8 +97,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text { get; set; }
-            public Sprite image { get; set; }
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
 
