@@ -124,6 +124,7 @@ public abstract class ActivationManager: MonoBehaviour
             case EFFECTTYPE.paralyze:
                 //状態異常２　麻痺
                 ef = new Effect (Defs.EFFECTS.paralyze, data.GetEffectValue1(), data.GetEffectValue2());
+                if (EffectHitDicision (data.GetAccuracy ()))
                 {
                     bool isRegisted = !enemy.TryAddSkillEffect(ef, data.GetElements());
                     BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff, isRegisted);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using GoogleMobileAds.Api;
 
@@ -90,8 +91,9 @@ public class AddIDGetter : MonoBehaviour
         .AddTestDevice("TEST_DEVICE_ID_3")  // with a test device
         .AddTestDevice("TEST_DEVICE_ID_4")  // with a test device
         .Build();
-    // Handlers are added on every request, so they accumulate; clearing the loading flag more than
-    // once is harmless.
+    // Removed before they are added, so repeated requests keep one of each.
+    rewardBasedVideo.OnAdLoaded -= OnRewardAdLoadEnd;
+    rewardBasedVideo.OnAdFailedToLoad -= OnRewardAdLoadEnd;
     rewardBasedVideo.OnAdLoaded += OnRewardAdLoadEnd;
     rewardBasedVideo.OnAdFailedToLoad += OnRewardAdLoadEnd;
     rewardBasedVideo.LoadAd(request, rewardId);
@@ -142,6 +144,8 @@ public class AddIDGetter : MonoBehaviour
         actionOnClose.Invoke();
       }
     } else {
+      // A failed load is requested again, so a later show can succeed.
+      PrepareInterstitialAd();
       actionOnClose.Invoke();
     }
   }
@@ -190,7 +194,9 @@ public class AddIDGetter : MonoBehaviour
   public static void ShowRewardAd ()
   {
     if (instance.rewardBasedVideo.IsLoaded()) {
-      // Handlers are added on each show, so they stack across repeated views.
+      // Removed before they are added, so repeated views keep one of each.
+      instance.rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+      instance.rewardBasedVideo.OnAdClosed -= instance.HandleRewardBasedVideoClosed;
       instance.rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
       instance.rewardBasedVideo.OnAdClosed += instance.HandleRewardBasedVideoClosed;
       instance.rewardBasedVideo.Show();
@@ -210,13 +216,13 @@ public class AddIDGetter : MonoBehaviour
   }
 
   /// <summary>
-  /// Stores local time as a culture-formatted string; IsAdRemoved parses it back with the same
-  /// culture rules.
+  /// Stores local time as an invariant-culture string; IsAdRemoved parses it back with the same
+  /// rules, so a change of the device's language or region does not break it.
   /// </summary>
   public static void RemoveAdOneday ()
   {
     DateTime now = DateTime.Now;
-    string nowStr = now.ToString();
+    string nowStr = now.ToString(CultureInfo.InvariantCulture);
     PlayerPrefs.SetString("REMOVE_AD_DATE", nowStr);
   }
 
@@ -228,7 +234,7 @@ public class AddIDGetter : MonoBehaviour
 
     DateTime now = DateTime.Now;
     string lastRemoved = PlayerPrefs.GetString("REMOVE_AD_DATE");
-    DateTime date = DateTime.Parse(lastRemoved);
+    DateTime date = DateTime.Parse(lastRemoved, CultureInfo.InvariantCulture);
 
     // Ads stay hidden for 24 hours after the reward; a stored time in the future (clock moved
     // back) counts as not removed.

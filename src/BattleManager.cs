@@ -286,7 +286,6 @@ public class BattleManager : MonoBehaviour {
     public DamageForeseeData EnemyTurn()
     {
         var player = playerManager.GetPlayer();
-        damageEnemyToPlayer = new DamageForeseeData(enemy, playerManager.GetPlayer(), null);
         // DoAttack and OnChangeData replace the field, so the forecast that was just executed is
         // kept in a local and returned.
         var damageEnemyToPlayerCopy = damageEnemyToPlayer;

@@ -116,6 +116,7 @@ public class BattleUIAnime : MonoBehaviour
         {
             directionEffectManager.CreateUnmovableEffect(
                 playerUI.transform.position + new Vector3(0, 30));
+            isItemAnime = false;
             ToWaiting();
             return;
         }

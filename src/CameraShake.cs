@@ -3,18 +3,23 @@ using UnityEngine;
 
 public class CameraShake : MonoBehaviour
 {
+  // The position before the shake, kept while one runs so a shake called during it ends there too.
+  private Vector3? restPosition;
+
   public void Shake (float duration, float magnitude)
   {
     // A setting of 0 turns shaking off entirely.
     if (GameEnvironment.GetValue(GameEnvironment.EnvID.enableCameraMove) == 0) {
       return;
     }
+    StopAllCoroutines();
     StartCoroutine(DoShake(duration, magnitude));
   }
 
   private IEnumerator DoShake (float duration, float magnitude)
   {
-    Vector3 pos = transform.localPosition;
+    Vector3 pos = restPosition ?? transform.localPosition;
+    restPosition = pos;
 
     float elapsed = 0f;
 
@@ -34,5 +39,6 @@ public class CameraShake : MonoBehaviour
 
     // Restores the starting position so no offset is left behind.
     transform.localPosition = pos;
+    restPosition = null;
   }
 }

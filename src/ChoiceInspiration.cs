@@ -220,9 +220,9 @@ public class ChoiceOpenTresure : IChoice
         // Random.Range(0,100) yields 0 to 99.
         int rand=Random.Range(0,100);
         
-        // Values above 15 win (84 of 100), while 0 to 15 spring the trap. A rogue always gets the
+        // Values from 15 win (85 of 100), while 0 to 14 spring the trap. A rogue always gets the
         // treasure.
-        if(rand>15 || player.Job==Defs.JOB_TYPE.rogue)
+        if(rand>=15 || player.Job==Defs.JOB_TYPE.rogue)
         {
             // The treasure is rolled one rank above the room.
             List<PlayerObj> rewards=RandomFunc.GetRandomObjGood(rank+1,3);
@@ -292,8 +292,8 @@ public class ChoiceLastBossDefeatedHard : IChoice
 
     void mySceneLoaded(UnityEngine.SceneManagement.Scene nextScene,UnityEngine.SceneManagement.LoadSceneMode mode)
     {
-        // Reacts only to the ending scene on normal difficulty. Otherwise the handler stays
-        // subscribed.
+        // Reacts only to the ending scene on normal difficulty; the ending unsubscribes it on
+        // any difficulty.
         if (nextScene.name == "ending" && StatisticsManager.GetStatisticsData().difficulty == Defs.DIFFICULTY_TYPE.normal)
         {
             GameObject[] rootObj = nextScene.GetRootGameObjects();
@@ -302,6 +302,10 @@ public class ChoiceLastBossDefeatedHard : IChoice
             EndingManager manager = rootObj.Where(x => x.GetComponent<EndingManager>() != null).ToList()[0].GetComponent<EndingManager>();
             manager.StartTransitionNormal();
             // Unsubscribes once handled, so a later load of the ending does not trigger it again.
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded-=mySceneLoaded;
+        }
+        else if (nextScene.name == "ending")
+        {
             UnityEngine.SceneManagement.SceneManager.sceneLoaded-=mySceneLoaded;
         }
     }

@@ -50,10 +50,11 @@ public class ShopButton : MonoBehaviour
         else if (PushTimeCount > 0)
         {
             // On release, a short press buys directly only with SkipConfirmSkills on and the
-            // button interactable. Otherwise it opens the balloon. A long press already reset the
-            // count, so release does nothing more.
-            if (!isSkill || (PushTimeCount < 20 && Options.SkipConfirmSkills && GetComponent<Button>().interactable)) { OnShortPush(); }
-            else { OnLongPush(); }
+            // button interactable. Otherwise it opens the balloon. A StatusChange buys on release
+            // only while interactable. A long press already reset the count, so release does
+            // nothing more.
+            if ((!isSkill || (PushTimeCount < 20 && Options.SkipConfirmSkills)) && GetComponent<Button>().interactable) { OnShortPush(); }
+            else if (isSkill) { OnLongPush(); }
             PushTimeCount = 0;
         }
     }

@@ -68,14 +68,18 @@ public class StatsUI : MonoBehaviour
 
     void SceneManager_sceneLoaded(Scene nextScene, LoadSceneMode mode)
     {
-        // Only an Easy run reaches the ending through this path. The handler unsubscribes only
-        // when that condition is met, so in other cases it stays attached.
+        // Only an Easy run reaches the ending through this path. The ending unsubscribes the
+        // handler on any difficulty.
         if (nextScene.name == "ending" && StatisticsManager.GetStatisticsData().difficulty == Defs.DIFFICULTY_TYPE.normal)
         {
             // Assumes a root object in the ending scene holds an EndingManager; if none exists,
             // indexing the empty list throws.
             var endingManager = nextScene.GetRootGameObjects().Where(x => x.GetComponent<EndingManager>() != null).ToList()[0].GetComponent<EndingManager>();
             endingManager.fromStatsUI = true;
+            SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
+        }
+        else if (nextScene.name == "ending")
+        {
             SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -67,7 +68,7 @@ public class AdTests
     public void AdsStayRemovedForADayAfterTheReward(int hours, bool removed)
     {
         Play.NewRun();
-        PlayerPrefs.SetString("REMOVE_AD_DATE", DateTime.Now.AddHours(hours).ToString());
+        PlayerPrefs.SetString("REMOVE_AD_DATE", DateTime.Now.AddHours(hours).ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.SetInt("AD_SHOW_COUNT", 0);
         bool goneOn = false;
         var seen = Play.Printed(() => AddIDGetter.RequestInterstitialAd(() => goneOn = true));
@@ -77,5 +78,21 @@ public class AdTests
         string reason = "";
         Assert.Equal(!removed, AddIDGetter.IsAbleToShowRewardAd(ref reason));
         Assert.Equal(removed ? "既に広告が消去されています。" : "", reason);
+    }
+
+    [Fact]
+    public void AdsStayRemovedWhenTheDeviceLanguageChangesAfterTheReward()
+    {
+        Play.NewRun();
+        var culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Play.Tap("Canvas/InGameShopButton");
+            Play.Tap("Canvas/InGameShop/Window/ShowAd");
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.True(AddIDGetter.IsAdRemoved());
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 }

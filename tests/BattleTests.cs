@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
@@ -126,6 +127,36 @@ public class BattleTests
         Play.Tap("Canvas/Battle/Fight");
         Assert.Equal(20 - 2, Play.Player.GetHP());
         Assert.Equal(10 - 5 - 1, enemy.GetHP());
+    }
+
+    [Fact]
+    public void AParalysisItemRollsItsAccuracyLikeTheOtherStatusItems()
+    {
+        Play.NewRun();
+        var numbDrug = Resources.Load<ItemData>("ItemData").ItemParameterList[17];
+        Play.Managers<PlayerObjManager>().Add(new Item(numbDrug.Set("_Accuracy", 0)));
+        Play.Fight(0);
+        Play.Tap("Canvas/Inventory/ItemArea/ItemButton0");
+        Assert.False(Play.Player.GetItem(0).IsValid());
+        Assert.True(Play.Managers<BattleManager>().GetEnemy().canAct());
+    }
+
+    [Fact]
+    public void TheEnemyTurnCarriesOutTheForecastMadeBeforeIt()
+    {
+        Play.NewRun();
+        UnityEngine.Random.InitState(5);
+        Play.Player.AddSkillEffect(new Effect(Defs.EFFECTS.dodgeUp, 50, 20));
+        Play.Fight(0);
+        var battle = Play.Managers<BattleManager>();
+        var forecast = typeof(BattleManager).GetField("damageEnemyToPlayer", BindingFlags.Instance | BindingFlags.NonPublic);
+        for (int turn = 0; turn < 8; turn++)
+        {
+            var shown = (DamageForeseeData)forecast.GetValue(battle);
+            int hp = Play.Player.GetHP();
+            battle.EnemyTurn();
+            Assert.Equal(hp - (shown.attackSucceeded ? shown.damageAmount : 0), Play.Player.GetHP());
+        }
     }
 
     [Fact]
