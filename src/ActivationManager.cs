@@ -211,6 +211,8 @@ public abstract class ActivationManager: MonoBehaviour
             case EFFECTTYPE.statusMultiAttack:
                 //状態異常一括付与
                 bool _isFailed=false;
+                // A missed roll applies none of them, as with the single status items.
+                if (!EffectHitDicision (data.GetAccuracy ())) break;
                 ef = new Effect(Defs.EFFECTS.darkness, data.GetEffectValue1(), data.GetEffectValue2());
                 _isFailed |= !enemy.TryAddSkillEffect(ef, data.GetElements());
                 ef = new Effect(Defs.EFFECTS.poison, data.GetEffectValue1(), data.GetEffectValue2());
