@@ -51,8 +51,8 @@ public static class GameHost
             string name = t.gameObject.name;
             var siblings = t.parent == null ? Runtime.Roots().Select(r => r.transform).ToList()
                 : Enumerable.Range(0, t.parent.childCount).Select(i => t.parent.GetChild(i)).ToList();
-            int same = siblings.Where(s => s.gameObject.name == name).ToList().IndexOf(t);
-            if (same > 0) name += "@" + (same + 1);
+            int sameNameIndex = siblings.Where(s => s.gameObject.name == name).ToList().IndexOf(t);
+            if (sameNameIndex > 0) name += "@" + (sameNameIndex + 1);
             path = path == null ? name : name + "/" + path;
         }
         return path;

@@ -5,12 +5,12 @@ public abstract class ActivationManager: MonoBehaviour
 {
     protected PlayerManager playerManager;
     protected Enemy enemy;
-    private BattleManager BattleManager;
+    private BattleManager battleManager;
 
     virtual public void Start()
     {
         playerManager = GameObject.Find ("Managers").GetComponent<PlayerManager> ();
-        BattleManager = GameObject.Find ("Managers").GetComponent<BattleManager> ();
+        battleManager = GameObject.Find ("Managers").GetComponent<BattleManager> ();
     }
 
     /// <summary>
@@ -21,7 +21,7 @@ public abstract class ActivationManager: MonoBehaviour
     public void ProcessActivatedEffect(PlayerActivationObj data)
     {
         Player player = playerManager.GetPlayer ();
-        enemy = BattleManager.GetEnemy();
+        enemy = battleManager.GetEnemy();
         Effect ef;
         Attack atk;
         bool isEffectEnd=false;
@@ -30,7 +30,7 @@ public abstract class ActivationManager: MonoBehaviour
             case EFFECTTYPE.hpHeal:
                 //回復
                 player.ChangeHP (data.GetEffectValue1(),Defs.DAMAGE_TYPE.item);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.heal);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.heal);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.attack:
@@ -39,35 +39,35 @@ public abstract class ActivationManager: MonoBehaviour
                 // The damage is negated because ChangeHP takes a signed delta: for example,
                 // CalcDamage returning 40 lowers the enemy's HP by 40.
                 enemy.ChangeHP (-enemy.CalcDamage (atk),Defs.DAMAGE_TYPE.item);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.fire);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.fire);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.atkBuff:
                 //バフ1　攻撃上昇
                 ef = new Effect (Defs.EFFECTS.attackUp, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.defBuff:
                 //バフ2　防御上昇
                 ef = new Effect (Defs.EFFECTS.defenceUp, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.atkBuffRatio:
                 //バフ3　攻撃上昇
                 ef = new Effect (Defs.EFFECTS.attackUpRatio, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.defBuffRatio:
                 //バフ4　防御上昇
                 ef = new Effect (Defs.EFFECTS.defenceUpRatio, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.atkDebuff:
@@ -75,7 +75,7 @@ public abstract class ActivationManager: MonoBehaviour
                 if (EffectHitDicision (data.GetAccuracy())) {
                     ef = new Effect (Defs.EFFECTS.attackDown, data.GetEffectValue1(), data.GetEffectValue2());
                     enemy.AddSkillEffect (ef);
-                    BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
+                    battleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
                     isEffectEnd = true;
                 }
                 break;
@@ -85,7 +85,7 @@ public abstract class ActivationManager: MonoBehaviour
                 {
                     ef = new Effect (Defs.EFFECTS.defenceDown, data.GetEffectValue1(), data.GetEffectValue2());
                     enemy.AddSkillEffect (ef);
-                    BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
+                    battleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
                     isEffectEnd = true;
                 }
                 break;
@@ -95,7 +95,7 @@ public abstract class ActivationManager: MonoBehaviour
                 {
                     ef = new Effect (Defs.EFFECTS.attackDownRatio, data.GetEffectValue1(), data.GetEffectValue2());
                     enemy.AddSkillEffect (ef);
-                    BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
+                    battleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
                     isEffectEnd = true;
                 }
                 break;
@@ -105,7 +105,7 @@ public abstract class ActivationManager: MonoBehaviour
                 {
                     ef = new Effect (Defs.EFFECTS.defenceDownRatio, data.GetEffectValue1(), data.GetEffectValue2());
                     enemy.AddSkillEffect (ef);
-                    BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
+                    battleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
                     isEffectEnd = true;
                 }
                 break;
@@ -117,7 +117,7 @@ public abstract class ActivationManager: MonoBehaviour
                     // TryAddSkillEffect returns false when the enemy resists, so isRegisted is
                     // true on a resist and lets the animation show it.
                     bool isRegisted = !enemy.TryAddSkillEffect (ef, data.GetElements ());
-                    BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff, isRegisted);
+                    battleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff, isRegisted);
                     isEffectEnd = true;
                 }
                 break;
@@ -127,7 +127,7 @@ public abstract class ActivationManager: MonoBehaviour
                 if (EffectHitDicision (data.GetAccuracy ()))
                 {
                     bool isRegisted = !enemy.TryAddSkillEffect(ef, data.GetElements());
-                    BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff, isRegisted);
+                    battleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff, isRegisted);
                     isEffectEnd = true;
                 }
                 break;
@@ -137,7 +137,7 @@ public abstract class ActivationManager: MonoBehaviour
                 {
                     ef = new Effect (Defs.EFFECTS.darkness, data.GetEffectValue1(), data.GetEffectValue2());
                     bool isRegisted = !enemy.TryAddSkillEffect (ef, data.GetElements ());
-                    BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff, isRegisted);
+                    battleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff, isRegisted);
                     isEffectEnd = true;
                 }
                 break;
@@ -158,21 +158,21 @@ public abstract class ActivationManager: MonoBehaviour
                 //回避
                 ef = new Effect (Defs.EFFECTS.dodgeUp, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.drain:
                 //ドレイン
                 ef = new Effect (Defs.EFFECTS.drain, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.fireRegistUp:
                 //火耐性上昇
                 ef = new Effect (Defs.EFFECTS.registFire, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.silence:
@@ -189,14 +189,14 @@ public abstract class ActivationManager: MonoBehaviour
                 //氷耐性上昇
                 ef = new Effect (Defs.EFFECTS.registIce, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.thunderRegistUp:
                 //雷耐性上昇
                 ef = new Effect (Defs.EFFECTS.registThunder, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.statusGuardBuff:
@@ -205,7 +205,7 @@ public abstract class ActivationManager: MonoBehaviour
                 player.AddSkillEffect (ef);
                 ef = new Effect (Defs.EFFECTS.BlockDebuffs, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.statusMultiAttack:
@@ -223,7 +223,7 @@ public abstract class ActivationManager: MonoBehaviour
                 _isFailed |= !enemy.TryAddSkillEffect (ef, data.GetElements ());
                 ef = new Effect (Defs.EFFECTS.defenceDownRatio, data.GetEffectValue1(), data.GetEffectValue2());
                 _isFailed |= !enemy.TryAddSkillEffect (ef, data.GetElements ());
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff,_isFailed);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff,_isFailed);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.cleanAndHealPass:
@@ -232,7 +232,7 @@ public abstract class ActivationManager: MonoBehaviour
                 player.clearBadStatus ();
                 // Heals a tenth of max HP using integer division, so a max of 95 heals 9.
                 player.ChangeHP(player.GetHPMax()/10,Defs.DAMAGE_TYPE.item);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.heal);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.heal);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.steal:
@@ -246,7 +246,7 @@ public abstract class ActivationManager: MonoBehaviour
                 _kyuushuAtk -= enemy.GetAtk ();
                 ef = new Effect (Defs.EFFECTS.attackUp, _kyuushuAtk, data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.resistUp:
@@ -257,14 +257,14 @@ public abstract class ActivationManager: MonoBehaviour
                 player.AddSkillEffect (ef);
                 ef = new Effect (Defs.EFFECTS.registThunder, data.GetEffectValue1(), data.GetEffectValue2());
                 player.AddSkillEffect (ef);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.removeBuff:
                 //敵のバフ解除
                 enemy.clearBuff();
                 enemy.clearGoodStatus();
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.debuff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.buffWithDamage:
@@ -276,7 +276,7 @@ public abstract class ActivationManager: MonoBehaviour
                 // Despite the "damage" wording, the delta is positive: 30% of max HP is added, so
                 // a max of 95 gives 28 HP.
                 player.ChangeHP(player.GetHPMax()*3/10,Defs.DAMAGE_TYPE.item);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.buff);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.cleanAndHealFull:
@@ -284,13 +284,13 @@ public abstract class ActivationManager: MonoBehaviour
                 player.clearDebuff();
                 player.clearBadStatus();
                 player.ChangeHP(player.GetHPMax(),Defs.DAMAGE_TYPE.item);
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.heal);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.heal);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.extendMaxHp:
                 //HPMax増加
                 player.ChangeHPMax (data.GetEffectValue1());
-                BattleManager.CallItemAnime (Defs.BATTLE_MOTION.heal);
+                battleManager.CallItemAnime (Defs.BATTLE_MOTION.heal);
                 isEffectEnd = true;
                 break;
             case EFFECTTYPE.specific:

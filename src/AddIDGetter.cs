@@ -23,8 +23,8 @@ public class AddIDGetter : MonoBehaviour
     instance = adObject.GetComponent<AddIDGetter>();
     Debug.Log("AdLoadStarted");
     Debug.Log("[Ads Inited]");
-    string GoogleMobId = "ADMOB_APP_ID";
-    MobileAds.Initialize(GoogleMobId);
+    string appId = "ADMOB_APP_ID";
+    MobileAds.Initialize(appId);
     PrepareInterstitialAd();
 
     // Devices reporting under 1100 MB of system memory never preload or reload the reward video.
@@ -44,8 +44,8 @@ public class AddIDGetter : MonoBehaviour
     if (instance.interstitial != null) {
       instance.interstitial.Destroy();
     }
-    string GoogleMobId = "ADMOB_INTERSTITIAL_UNIT_ID";
-    instance.interstitial = new InterstitialAd(GoogleMobId);
+    string interstitialId = "ADMOB_INTERSTITIAL_UNIT_ID";
+    instance.interstitial = new InterstitialAd(interstitialId);
 
     AdRequest request = new AdRequest.Builder()
         .AddTestDevice("TEST_DEVICE_ID_1")  // with a test device

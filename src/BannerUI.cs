@@ -10,7 +10,7 @@ using GoogleMobileAds.Api;
 public class BannerUI : MonoBehaviour
 {
   private static BannerView bannerView = null;
-  private static System.DateTime dateTime = new System.DateTime();
+  private static System.DateTime lastRequestTime = new System.DateTime();
   static List<string> adNotShowReason = new List<string>();
 
   void Start ()
@@ -25,13 +25,13 @@ public class BannerUI : MonoBehaviour
   {
     // Within one minute of the last request the existing banner is just shown again instead of
     // reloaded.
-    if (bannerView != null && System.DateTime.Now - dateTime <= System.TimeSpan.FromMinutes(1)) {
+    if (bannerView != null && System.DateTime.Now - lastRequestTime <= System.TimeSpan.FromMinutes(1)) {
       bannerView.Show();
       return;
     }
-    dateTime = System.DateTime.Now;
+    lastRequestTime = System.DateTime.Now;
 
-    string GoogleMobId = "ADMOB_BANNER_UNIT_ID";
+    string bannerId = "ADMOB_BANNER_UNIT_ID";
     float dpi = Screen.dpi;
 
     // Screen.dpi can report 0; 160 is used as the fallback density.
@@ -49,7 +49,7 @@ public class BannerUI : MonoBehaviour
       AdSize adSize = new AdSize(320, 50);
       // Y offset scales with height and inverse dpi, e.g. dpi 320 and height 1920 gives
       // 320*36/320*1920/1080 = 64.
-      bannerView = new BannerView(GoogleMobId, adSize, 0, (int)(320 * 36 / dpi * h / 1080));
+      bannerView = new BannerView(bannerId, adSize, 0, (int)(320 * 36 / dpi * h / 1080));
       AdRequest request = new AdRequest.Builder()
     .AddTestDevice("TEST_DEVICE_ID_1")  // with a test device
     .AddTestDevice("TEST_DEVICE_ID_2")  // with a test device

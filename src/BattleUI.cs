@@ -43,9 +43,9 @@ public class BattleUI : MonoBehaviour
     enemyUI.gameObject.SetActive(true);
     enemyUI.SetCharacter(enemy);
     fightButton.SetActive(true);
-    foreach (ModalAnime animator in modalAnimes) {
+    foreach (ModalAnime modalAnime in modalAnimes) {
       // Modal animation speed follows the battle animation speed multiplier.
-      animator.GetComponent<Animator>().speed = 1f * BattleUIAnime.GetAnimeSpeedMultipler();
+      modalAnime.GetComponent<Animator>().speed = 1f * BattleUIAnime.GetAnimeSpeedMultipler();
     }
 
     dungeonButtonUI.gameObject.SetActive(false);
@@ -91,10 +91,10 @@ public class BattleUI : MonoBehaviour
   /// Each begin adds one modal animation count; the matching end removes it before the turn or data
   /// refresh.
   /// </summary>
-  public void OnBeginUpdateTurn(DamageForeseeData battleMotionPlayer)
+  public void OnBeginUpdateTurn(DamageForeseeData damageForesee)
   {
     gameManager.AddModalAnime();
-    GetComponent<BattleUIAnime>().StartBattleAnime(battleMotionPlayer);
+    GetComponent<BattleUIAnime>().StartBattleAnime(damageForesee);
   }
 
   public void OnEndAnime()

@@ -24,20 +24,20 @@ public class ButtonOnFocus : MonoBehaviour
   {
     EventTrigger trigger = GetComponent<EventTrigger>();
     //PointerDown time
+    EventTrigger.Entry down = new EventTrigger.Entry();
+    down.eventID = EventTriggerType.PointerDown;
+    EventTrigger.TriggerEvent pointerDown = new EventTrigger.TriggerEvent();
+    pointerDown.AddListener(OnEnter);
+    down.callback = pointerDown;
+    trigger.triggers.Add(down);
+
+    //PointerEnter time
     EventTrigger.Entry enter = new EventTrigger.Entry();
-    enter.eventID = EventTriggerType.PointerDown;
+    enter.eventID = EventTriggerType.PointerEnter;
     EventTrigger.TriggerEvent pointerEnter = new EventTrigger.TriggerEvent();
     pointerEnter.AddListener(OnEnter);
     enter.callback = pointerEnter;
     trigger.triggers.Add(enter);
-
-    //PointerEnter time
-    EventTrigger.Entry select = new EventTrigger.Entry();
-    select.eventID = EventTriggerType.PointerEnter;
-    EventTrigger.TriggerEvent selected = new EventTrigger.TriggerEvent();
-    selected.AddListener(OnEnter);
-    select.callback = selected;
-    trigger.triggers.Add(select);
 
     EventTrigger.Entry up = new EventTrigger.Entry();
     up.eventID = EventTriggerType.PointerUp;

@@ -26,9 +26,9 @@ public class CameraShake : MonoBehaviour
     while (elapsed < duration) {
       // The offset grows with the square of elapsed time, e.g. halfway through it is a quarter of
       // the magnitude.
-      float ft = Mathf.Pow(elapsed / duration, 2);
-      float x = pos.x + Random.Range(-1f, 1f) * magnitude * ft;
-      float y = pos.y + Random.Range(-1f, 1f) * magnitude * ft;
+      float scale = Mathf.Pow(elapsed / duration, 2);
+      float x = pos.x + Random.Range(-1f, 1f) * magnitude * scale;
+      float y = pos.y + Random.Range(-1f, 1f) * magnitude * scale;
 
       transform.localPosition = new Vector3(x, y, pos.z);
 

@@ -566,14 +566,14 @@ public class Character{
     NotifyChange ();
   }
   public bool canActNext(){
-    bool _canAct = true;
+    bool canActNextTurn = true;
     foreach (Effect effect in characterSkillEffect.Effects) {
       if (effect.effecttype == Defs.EFFECTS.paralyze ||
         effect.effecttype == Defs.EFFECTS.Topple ||
         effect.effecttype == Defs.EFFECTS.Stun)
-        _canAct = false;
+        canActNextTurn = false;
     }
-    return _canAct;
+    return canActNextTurn;
   }
   public int GetAccuracy(){
     int acc = 0;

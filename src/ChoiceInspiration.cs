@@ -96,21 +96,21 @@ public class ChoiceBossInfo : IChoice
     /// <returns>部屋退場可能な場合true</returns>
     public bool Execute(Player player)
     {
-        DungeonData dunData=Resources.Load<DungeonData>("DungeonData");
+        DungeonData dungeonData=Resources.Load<DungeonData>("DungeonData");
         DungeonManager dungeonManager=GameObject.Find("Managers").GetComponent<DungeonManager>();
         // DungeonID and DungeonLevel index the dungeon and level tables directly, so they must
         // stay in range.
-        DungeonLevelParameter dunLData=dunData.DungeonParameterList[dungeonManager.DungeonID].LevelParameters[dungeonManager.DungeonLevel];
-        // Finds the boss floor whose Position equals RoomNum; if none matches, bosses is null and
+        DungeonLevelParameter dungeonLevelParameter=dungeonData.DungeonParameterList[dungeonManager.DungeonID].LevelParameters[dungeonManager.DungeonLevel];
+        // Finds the boss floor whose Position equals RoomNum; if none matches, bossFloor is null and
         // the next line throws.
-        DungeonBossFloorParameter bosses = dunLData.BossParameters.ToList().Find(x => x.Position == dunLData.RoomNum);
+        DungeonBossFloorParameter bossFloor = dungeonLevelParameter.BossParameters.ToList().Find(x => x.Position == dungeonLevelParameter.RoomNum);
         // BossID wraps by modulo, so any non-negative ID maps to a candidate: ID 5 with 3
         // candidates gives index 2.
-        Defs.ENEMYS eID = bosses.EnemyCandidate[dungeonManager.BossID % bosses.EnemyCandidate.Length];
-        EnemyData eData=Resources.Load<EnemyData>("EnemyData");
+        Defs.ENEMYS enemyID = bossFloor.EnemyCandidate[dungeonManager.BossID % bossFloor.EnemyCandidate.Length];
+        EnemyData enemyData=Resources.Load<EnemyData>("EnemyData");
         // The enemy enum value is used as the index into EnemyParameterList, so the two orders
         // must match.
-        GameObject.Find("Managers").GetComponent<InfoManager>().EnterInfo(eData.EnemyParameterList[(int)eID]);
+        GameObject.Find("Managers").GetComponent<InfoManager>().EnterInfo(enemyData.EnemyParameterList[(int)enemyID]);
         GameObject.Find("Managers").GetComponent<GameManager>().EnterMoveState();
         // The flag is added without a duplicate check.
         player.eventFlags.Add(Defs.EVENT_FLAG.know_boss_info);

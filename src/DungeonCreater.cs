@@ -10,20 +10,20 @@ public class DungeonCreater
     /// </summary>
     public static List<IDungeonEvent> Create(int seed, int dungeonID, int dungeonLevel, int dungeonPosition, int createNum)
     {
-        List<IDungeonEvent> createded = new List<IDungeonEvent>();
+        List<IDungeonEvent> createdEvents = new List<IDungeonEvent>();
         // Resources.Load returns null when the asset is missing, which then fails on the next
         // line.
         DungeonData dungeonData = Resources.Load<DungeonData>("DungeonData");
         if (dungeonData.DungeonParameterList[dungeonID].LevelParameters[dungeonLevel].RoomNum < dungeonPosition)
         {
             // 想定とは違う 
-            return createded;
+            return createdEvents;
         }
         for (int i = 0; i < createNum; i++)
         {
-            createded.Add(CreateSingle(dungeonData, dungeonID, dungeonLevel, dungeonPosition, i));
+            createdEvents.Add(CreateSingle(dungeonData, dungeonID, dungeonLevel, dungeonPosition, i));
         }
-        return createded;
+        return createdEvents;
     }
 
     /// <summary>
@@ -80,28 +80,28 @@ public class DungeonCreater
         // Random.Range on ints excludes the maximum, so value is 0 to 99. The frequencies form
         // cumulative bands: enemy 50, random 20, treasure 10, shop 20 map to 0-49, 50-69, 70-79
         // and 80-99. If they sum below 100, a roll past the sum throws.
-        int halfway = 0;
+        int cumulativeFreq = 0;
 
-        halfway += dungeonRoomsParameter.FreqEventEnemy;
-        if (halfway > value)
+        cumulativeFreq += dungeonRoomsParameter.FreqEventEnemy;
+        if (cumulativeFreq > value)
         {
             return CreateEventEnemy(dungeonRoomsParameter.Rank);
         }
 
-        halfway += dungeonRoomsParameter.FreqEventRandom;
-        if (halfway > value)
+        cumulativeFreq += dungeonRoomsParameter.FreqEventRandom;
+        if (cumulativeFreq > value)
         {
             return CreateEventRandom(dungeonRoomsParameter.Rank);
         }
 
-        halfway += dungeonRoomsParameter.FreqEventTreasure;
-        if (halfway > value)
+        cumulativeFreq += dungeonRoomsParameter.FreqEventTreasure;
+        if (cumulativeFreq > value)
         {
             return CreateEventTreasure(dungeonRoomsParameter.Rank);
         }
 
-        halfway += dungeonRoomsParameter.FreqEventShop;
-        if (halfway > value)
+        cumulativeFreq += dungeonRoomsParameter.FreqEventShop;
+        if (cumulativeFreq > value)
         {
             return CreateEventShop(dungeonRoomsParameter.Rank);
         }
@@ -121,9 +121,9 @@ public class DungeonCreater
         DungeonManager dungeonManager = GameObject.Find("Managers").GetComponent<DungeonManager>();
         // BossID modulo the candidate count picks the boss, so the same BossID always gives the
         // same candidate; an empty candidate array throws DivideByZeroException.
-        Defs.ENEMYS enemys = dungeonBossFloorParameter.EnemyCandidate[dungeonManager.BossID % dungeonBossFloorParameter.EnemyCandidate.Length];
+        Defs.ENEMYS enemyID = dungeonBossFloorParameter.EnemyCandidate[dungeonManager.BossID % dungeonBossFloorParameter.EnemyCandidate.Length];
         DungeonEventEnemy dungeonEventEnemy
-            = new DungeonEventEnemy(new Enemy(enemyManager.GetData(enemys), 1));
+            = new DungeonEventEnemy(new Enemy(enemyManager.GetData(enemyID), 1));
         return dungeonEventEnemy;
     }
 
@@ -136,9 +136,9 @@ public class DungeonCreater
 
     private static DungeonEventEnemy CreateEventEnemy(int baseRank)
     {
-        GameObject dungeonManager = GameObject.Find("Managers");
-        EnemyManager enemyManager = dungeonManager.GetComponent<EnemyManager>();
-        PlayerManager playerManager = dungeonManager.GetComponent<PlayerManager>();
+        GameObject managers = GameObject.Find("Managers");
+        EnemyManager enemyManager = managers.GetComponent<EnemyManager>();
+        PlayerManager playerManager = managers.GetComponent<PlayerManager>();
 
         bool isNormalPlayer = playerManager.GetPlayer().Difficulty == Defs.DIFFICULTY_TYPE.normal;
         // 内部でrank確定

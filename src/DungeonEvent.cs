@@ -28,8 +28,8 @@ public class DungeonEventEnemy : IDungeonEvent
     }
     public override void DoEvent(Player player)
     {
-        GameObject dungeonManager = GameObject.Find("Managers");
-        GameManager gameManager = dungeonManager.GetComponent<GameManager>();
+        GameObject managers = GameObject.Find("Managers");
+        GameManager gameManager = managers.GetComponent<GameManager>();
         gameManager.EnterBattleState(enemy);
     }
 
@@ -58,8 +58,8 @@ public class DungeonEventRandom : IDungeonEvent
 
     public override void DoEvent(Player player)
     {
-        GameObject dungeonManager = GameObject.Find("Managers");
-        GameManager gameManager = dungeonManager.GetComponent<GameManager>();
+        GameObject managers = GameObject.Find("Managers");
+        GameManager gameManager = managers.GetComponent<GameManager>();
 
         switch (RandomEventID)
         {
@@ -79,7 +79,7 @@ public class DungeonEventRandom : IDungeonEvent
                 break;
             case Defs.RANDOM_EVENT_ID.Random:
                 // The concrete event is chosen by EventManager from the player and rank.
-                EventManager eventManager = dungeonManager.GetComponent<EventManager>();
+                EventManager eventManager = managers.GetComponent<EventManager>();
                 // ランダムイベント作る
                 IEvent eventRand = eventManager.GetEventRandom(player, rank);
                 Debug.Log(eventRand.GetName());
@@ -109,8 +109,8 @@ public class DungeonEventShop : IDungeonEvent
     }
     public override void DoEvent(Player player)
     {
-        GameObject dungeonManager = GameObject.Find("Managers");
-        GameManager gameManager = dungeonManager.GetComponent<GameManager>();
+        GameObject managers = GameObject.Find("Managers");
+        GameManager gameManager = managers.GetComponent<GameManager>();
         gameManager.EnterShopState(goods);
     }
 
@@ -153,8 +153,8 @@ public class DungeonEventTreasure : IDungeonEvent
     /// </summary>
     public override void DoEvent(Player player)
     {
-        GameObject dungeonManager = GameObject.Find("Managers");
-        GameManager gameManager = dungeonManager.GetComponent<GameManager>();
+        GameObject managers = GameObject.Find("Managers");
+        GameManager gameManager = managers.GetComponent<GameManager>();
         gameManager.EnterRewardState(rewards);
     }
 

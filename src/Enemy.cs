@@ -160,8 +160,8 @@ public class Enemy : Character, ISerializable
 	#region スキル動作制御
 	bool IsTurnLimit()
 	{
-		BattleManager BM = GameObject.Find("Managers").GetComponent<BattleManager>();
-		int turnNum = BM.TurnNum;
+		BattleManager battleManager = GameObject.Find("Managers").GetComponent<BattleManager>();
+		int turnNum = battleManager.TurnNum;
 		// With limit 5: turn 5 fires only at full HP, turn 10 only above half HP, and turns 15, 20
 		// and later always fire.
 		int turnLimit = Rarity == Defs.RARITY.Special ? 10 : 5; //スペシャルは時間制限を厳しくする

@@ -37,14 +37,14 @@ public class EnemyInfoUI : MonoBehaviour
         hp.text = e.GetHP().ToString();
         atk.text = e.GetAtk().ToString();
         def.text = e.GetDef().ToString();
-        AttackData ad = (AttackData)Resources.Load("AttackData");
+        AttackData attackData = (AttackData)Resources.Load("AttackData");
         // Rows are only ever added to the content object, never removed, so SetData runs on a
         // fresh instance.
-        foreach(Defs.ATTACKS at in enemy.AttackPattern)
+        foreach(Defs.ATTACKS attackID in enemy.AttackPattern)
         {
             GameObject obj = Instantiate(attackpatternPrefab, attackPatternContent.transform);
             // The ATTACKS value doubles as the index into AttackParameterList.
-            obj.GetComponent<AttackPatternUI>().SetData(e, ad.AttackParameterList[(int)at], isNormal);
+            obj.GetComponent<AttackPatternUI>().SetData(e, attackData.AttackParameterList[(int)attackID], isNormal);
         }
         registUI.UpdateData(e);
     }
@@ -61,9 +61,9 @@ public class EnemyInfoUI : MonoBehaviour
 
     public void Deactivate()
     {
-        List<GameObject> attackp = new List<GameObject>();
-        attackp.Add(this.gameObject);
+        List<GameObject> objectsToKill = new List<GameObject>();
+        objectsToKill.Add(this.gameObject);
         // This window's own object is handed to Deactivate in a list.
-        window.Deactivate(attackp);
+        window.Deactivate(objectsToKill);
     }
 }

@@ -140,13 +140,13 @@ public class GameString
 	/// </summary>
 	public static string GetTimeText(float value)
 	{
-		int second = (int) value;
+		int totalSeconds = (int) value;
 
 		// Hours are not capped at 24 and widen past two digits, so 360000 seconds gives
 		// "100:00:00".
-		int hour = second / 3600;
-		int minute = (second % 3600) / 60;
-		int seconds = second % 60;
+		int hour = totalSeconds / 3600;
+		int minute = (totalSeconds % 3600) / 60;
+		int seconds = totalSeconds % 60;
 
 		StringBuilder builder = new StringBuilder();
 

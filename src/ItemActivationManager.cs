@@ -2,18 +2,18 @@ using UnityEngine;
 
 public class ItemActivationManager : ActivationManager
 {
-	PlayerObjManager PlayerObjManager;
+	PlayerObjManager playerObjManager;
 
 	public override void Start()
 	{
 		base.Start();
-		PlayerObjManager = GameObject.Find("Managers").GetComponent<PlayerObjManager>();
+		playerObjManager = GameObject.Find("Managers").GetComponent<PlayerObjManager>();
 	}
 
 	public void ProcessActivatedEffect(Item item)
 	{
 		base.ProcessActivatedEffect(item);
-		PlayerObjManager.RemoveObj(item);
+		playerObjManager.RemoveObj(item);
 	}
 
 	public override ActivationParameter FetchData(int id)

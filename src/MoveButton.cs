@@ -42,10 +42,10 @@ public class MoveButton : MonoBehaviour
 
     public void SetAlpha(float alpha)
     {
-        var comp = GetComponent<CanvasGroup>();
-        if (comp != null)
+        var canvasGroup = GetComponent<CanvasGroup>();
+        if (canvasGroup != null)
         {
-            comp.alpha = alpha;
+            canvasGroup.alpha = alpha;
         }
     }
 

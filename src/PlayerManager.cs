@@ -27,9 +27,9 @@ public class PlayerManager : MonoBehaviour, ISaveLoadTarget {
 
 	public void Load(BinaryFormatter formatter, FileStream fileStream)
 	{
-		List<Action<Character>> temp = this.player.Observers;
+		List<Action<Character>> observers = this.player.Observers;
 		player = (Player)formatter.Deserialize(fileStream);
-		player.Observers = temp;
+		player.Observers = observers;
 		relicIconUI.OnDataChange(player);
 		player.OnLoad();
 	}

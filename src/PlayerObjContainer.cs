@@ -10,7 +10,7 @@ public class PlayerObjContainer
 {
 	int itemMax;
 
-	public PlayerObjContainer(int max, PlayerObj Obj)
+	public PlayerObjContainer(int max, PlayerObj emptyObj)
 	{
 		itemMax = max;
 		Items = new List<PlayerObj>();
@@ -18,7 +18,7 @@ public class PlayerObjContainer
 		{
 			// All slots share the one passed object, so it must stay empty (not valid) and must
 			// not be mutated.
-			Items.Add(Obj);
+			Items.Add(emptyObj);
 		}
 	}
 	public List<PlayerObj> Items { get; private set; }

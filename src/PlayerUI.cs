@@ -65,16 +65,16 @@ public class PlayerUI : MonoBehaviour
         Player player = playerManager.GetPlayer();
         // Compares floats exactly; this works because UpdateHPShow snaps hpOld to the integer HP
         // at the end of the drop.
-        bool IsGaugeAhead = !(hpOld == Mathf.Min(hpOld - hpDecrease, player.GetHP()));
+        bool isGaugeAhead = !(hpOld == Mathf.Min(hpOld - hpDecrease, player.GetHP()));
 
         // ゲージのアニメーションの開始・終了
-        if (!isGaugeAnimeActive && IsGaugeAhead)
+        if (!isGaugeAnimeActive && isGaugeAhead)
         {
             isGaugeAnimeActive = true;
             // 初回に時間を先頭始点に調整しておく
             timeBase = Time.time;
         }
-        else if (isGaugeAnimeActive && !IsGaugeAhead)
+        else if (isGaugeAnimeActive && !isGaugeAhead)
         {
             isGaugeAnimeActive = false;
         }

@@ -182,15 +182,15 @@ public class RandomFunc
             int r = GetRandomRankItem(rank);
             int rand = UnityEngine.Random.Range(0, 100);
 
-            var Pm = GameObject.Find("Managers").GetComponent<PlayerManager>();
+            var playerManager = GameObject.Find("Managers").GetComponent<PlayerManager>();
             var Gm = GameObject.Find("Managers").GetComponent<GameManager>();
 
-            var rPlayer = Pm.GetPlayer();
-            bool everyRelic = rPlayer.CharacterRelics.Exists(x => x.GetID() == (int)Defs.RELICS.TreasureBox);
+            var player = playerManager.GetPlayer();
+            bool hasTreasureBoxRelic = player.CharacterRelics.Exists(x => x.GetID() == (int)Defs.RELICS.TreasureBox);
            
             // With the TreasureBox relic, treasure draws get a 75% chance of rank+1 on top of the
             // normal variance.
-            if (fromTreasure && everyRelic && rand < 75)
+            if (fromTreasure && hasTreasureBoxRelic && rand < 75)
             {
                 //宝箱からの取得でTreasureBoxがあるなら確率でアイテムのランクが上昇する
                 r++;
@@ -199,7 +199,7 @@ public class RandomFunc
             rand = UnityEngine.Random.Range(0, 100);
 
             //レリック排出率
-            if (rand < 5 || (rand < 15 && everyRelic))
+            if (rand < 5 || (rand < 15 && hasTreasureBoxRelic))
             {
                 if(fromTreasure)
                     candidate.Add(GetRandomRelic(r));
@@ -354,11 +354,11 @@ public class RandomFunc
             return GetRandomSkill(rank - 1);
         }
 
-        int totalItemRarityRatio = 0;
+        int totalRarityRatio = 0;
         foreach (var item in candidate)
-            totalItemRarityRatio += GetRarityRatio(item.Rarity);
+            totalRarityRatio += GetRarityRatio(item.Rarity);
 
-        int rand = UnityEngine.Random.Range(0, totalItemRarityRatio);
+        int rand = UnityEngine.Random.Range(0, totalRarityRatio);
 
         //下式に当てはまるアイテムを取得
         foreach (var x in candidate)
@@ -390,11 +390,11 @@ public class RandomFunc
             return GetRandomEquip(rank - 1);
         }
 
-        int totalItemRarityRatio = 0;
+        int totalRarityRatio = 0;
         foreach (var item in candidate)
-            totalItemRarityRatio += GetRarityRatio(item.Rarity);
+            totalRarityRatio += GetRarityRatio(item.Rarity);
 
-        int rand = UnityEngine.Random.Range(0, totalItemRarityRatio);
+        int rand = UnityEngine.Random.Range(0, totalRarityRatio);
 
         //下式に当てはまるアイテムを取得
         foreach (var x in candidate)

@@ -57,9 +57,8 @@ public class RewardButton : MonoBehaviour
             return;
         }
 
-        // True for everything except StatusChange, despite the name; only those rewards support a
-        // long press.
-        bool isStatus = playerObj.GetType() != typeof(StatusChange);
+        // True for everything except StatusChange; only those rewards support a long press.
+        bool supportsLongPush = playerObj.GetType() != typeof(StatusChange);
 
         if (pushed)
         {
@@ -67,7 +66,7 @@ public class RewardButton : MonoBehaviour
 
             // Holding for 20 steps opens the description while still pressed; the count is reset,
             // so the release does nothing more.
-            if (isStatus && PushTimeCount >= 20)
+            if (supportsLongPush && PushTimeCount >= 20)
             {
                 OnLongPush();
                 PushTimeCount = 0;
@@ -81,7 +80,7 @@ public class RewardButton : MonoBehaviour
                 // On release, status changes are taken at once. Other rewards are taken directly
                 // only after a short press, with skip-confirm on and the button usable; otherwise
                 // their description opens.
-                if(!isStatus || (PushTimeCount < 20 && Options.SkipConfirmSkills && GetComponent<Button>().interactable))
+                if(!supportsLongPush || (PushTimeCount < 20 && Options.SkipConfirmSkills && GetComponent<Button>().interactable))
                 {
                     OnShortPush();
                 }

@@ -9,26 +9,26 @@ public class RewardFunc
         // Returns true with the given percent chance; isSameType means the slot index equals the
         // status change type. Special is 75 either way. UnCommon and Common never hit off type,
         // since the roll is never below 0.
-        int rareSame;
+        int rarePercent;
         switch (rarity)
         {
             case Defs.RARITY.Special:
-                rareSame = 75;   //75%
+                rarePercent = 75;   //75%
                 break;
             case Defs.RARITY.Rare:
-                rareSame = isSameType ? 40 : 5;   // 40/5％
+                rarePercent = isSameType ? 40 : 5;   // 40/5％
                 break;
             case Defs.RARITY.UnCommon:
-                rareSame = isSameType ? 15 : 0;   // 15/無し
+                rarePercent = isSameType ? 15 : 0;   // 15/無し
                 break;
             default:
-                rareSame = isSameType ? 4 : 0;   // 4/無し
+                rarePercent = isSameType ? 4 : 0;   // 4/無し
                 break;
         }
 
         int value_rare = Random.Range(0, 100);    // 割合を発生に
 
-        return (value_rare < rareSame);
+        return (value_rare < rarePercent);
     }
 
     // 変化の値

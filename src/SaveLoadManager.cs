@@ -121,9 +121,9 @@ public class SaveLoadManager : MonoBehaviour
 
     public bool IsReservedContiuneForGameManager()
     {
-        bool temp = reservedContinueForGameManager;
+        bool reserved = reservedContinueForGameManager;
         reservedContinueForGameManager = false;
-        return temp;
+        return reserved;
     }
 
     public void Update()

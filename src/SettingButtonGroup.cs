@@ -24,8 +24,8 @@ public class SettingButtonGroup : MonoBehaviour
             settingButtons[i].SetSelected(i == setting);
             // Copied into a local variable so each listener keeps its own index rather than the
             // loop variable's final value.
-            int temp = i;
-            settingButtons[i].GetComponent<Button>().onClick.AddListener(() => OnClick(temp));
+            int index = i;
+            settingButtons[i].GetComponent<Button>().onClick.AddListener(() => OnClick(index));
         }
     }
 

@@ -31,16 +31,16 @@ public class ShopButton : MonoBehaviour
         {
             return;
         }
-        // Anything other than StatusChange counts as a skill here: it gets a long-press detail
-        // balloon, while StatusChange buys on any release.
-        bool isSkill = PlayerObj.GetType() != typeof(StatusChange);
+        // Anything other than StatusChange gets a long-press detail balloon, while StatusChange
+        // buys on any release.
+        bool supportsLongPush = PlayerObj.GetType() != typeof(StatusChange);
 
         if (pushed)
         {
             PushTimeCount++;
             // FixedUpdate counts physics steps, so 20 steps is 0.4 s at Unity's default 0.02 s
             // fixed timestep.
-            if (isSkill && PushTimeCount >= 20)
+            if (supportsLongPush && PushTimeCount >= 20)
             {
                 OnLongPush();
                 PushTimeCount = 0;
@@ -53,8 +53,8 @@ public class ShopButton : MonoBehaviour
             // button interactable. Otherwise it opens the balloon. A StatusChange buys on release
             // only while interactable. A long press already reset the count, so release does
             // nothing more.
-            if ((!isSkill || (PushTimeCount < 20 && Options.SkipConfirmSkills)) && GetComponent<Button>().interactable) { OnShortPush(); }
-            else if (isSkill) { OnLongPush(); }
+            if ((!supportsLongPush || (PushTimeCount < 20 && Options.SkipConfirmSkills)) && GetComponent<Button>().interactable) { OnShortPush(); }
+            else if (supportsLongPush) { OnLongPush(); }
             PushTimeCount = 0;
         }
     }
@@ -110,10 +110,10 @@ public class ShopButton : MonoBehaviour
 
     public void SetAlpha(float alpha)
     {
-        var comp = GetComponent<CanvasGroup>();
-        if (comp != null)
+        var canvasGroup = GetComponent<CanvasGroup>();
+        if (canvasGroup != null)
         {
-            comp.alpha = alpha;
+            canvasGroup.alpha = alpha;
         }
     }
 }

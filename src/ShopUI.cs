@@ -91,11 +91,11 @@ public class ShopUI : MonoBehaviour
         }
     }
 
-    Vector3 GetPostion(int x, int xMax)
+    Vector3 GetPostion(int index, int count)
     {
         // Three columns, 190 apart, and rows 158 apart, centred on the item count. For 5 goods, x
         // is -253, -63, 127 and y is -242 for row 0 and -84 for row 1.
-        return new Vector3((x % 3 - Mathf.Min(xMax, 3) / 2.0f) * 190f + 32, (x / 3 - (xMax + 3 - 1) / 3 / 2.0f) * 158f - 84f, 0);
+        return new Vector3((index % 3 - Mathf.Min(count, 3) / 2.0f) * 190f + 32, (index / 3 - (count + 3 - 1) / 3 / 2.0f) * 158f - 84f, 0);
     }
 
     public void OnChoice(PlayerObj playerObj)

@@ -85,14 +85,14 @@ public class Skill : PlayerObj, ISerializable
     /// An index beyond the effect array, or a null array, is caught and yields an empty string, so
     /// a bad placeholder just disappears.
     /// </summary>
-    private string GetEffectString(string matcher, bool Time, bool Opponent)
+    private string GetEffectString(string matcher, bool isTime, bool isOpponent)
     {
         Debug.Log(matcher);
         try
         {
-            if (Time)
+            if (isTime)
             {
-                if (Opponent)
+                if (isOpponent)
                 {
                     int temp = SkillParameter.EffectToOpponent[int.Parse(matcher)].EffectTime;
                     return temp.ToString();
@@ -101,7 +101,7 @@ public class Skill : PlayerObj, ISerializable
             }
             else
             {
-                if (Opponent)
+                if (isOpponent)
                     return SkillParameter.EffectToOpponent[int.Parse(matcher)].EffectValue.ToString();
                 else
                     return SkillParameter.EffectToSelf[int.Parse(matcher)].EffectValue.ToString();

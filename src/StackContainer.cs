@@ -28,9 +28,9 @@ public class StackContainer
 	public int GetAttackCorrection()
 	{
 		int ret = 0;
-		foreach(var list in StackList)
+		foreach(var stack in StackList)
 		{
-			ret += StackData.AttackCorrection(list.Key, list.Value);
+			ret += StackData.AttackCorrection(stack.Key, stack.Value);
 		}
 		return ret;
 	}
@@ -38,9 +38,9 @@ public class StackContainer
 	public int GetDefCorrection()
 	{
 		int ret = 0;
-		foreach (var list in StackList)
+		foreach (var stack in StackList)
 		{
-			ret += StackData.DeffenceCorrection(list.Key, list.Value);
+			ret += StackData.DeffenceCorrection(stack.Key, stack.Value);
 		}
 		return ret;
 	}

@@ -131,10 +131,10 @@ public class StatsUI : MonoBehaviour
 
     void DeleteFile()
     {
-        FileInfo x = new FileInfo(imagePath);
+        FileInfo file = new FileInfo(imagePath);
         if (File.Exists(imagePath))
         {
-            x.Delete();
+            file.Delete();
         }
         Debug.Log("file deleted successfully");
     }

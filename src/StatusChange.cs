@@ -9,10 +9,10 @@ public class StatusChange : PlayerObj
     public readonly int moneyChange;
     public readonly Defs.RARITY rarity;
 
-    public StatusChange(StatusData status, int Money, Defs.RARITY r)
+    public StatusChange(StatusData status, int money, Defs.RARITY r)
     {
         statusData = status;
-        moneyChange = Money;
+        moneyChange = money;
         rarity = r;
     }
 

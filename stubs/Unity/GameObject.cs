@@ -10,7 +10,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> comps = new List<Component>();
-        internal bool selfActive = true, asset, ddol;
+        internal bool selfActive = true, asset, dontDestroyOnLoad;
 
         public Transform transform { get; }
 

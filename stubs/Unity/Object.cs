@@ -32,7 +32,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object obj)
         {
             var go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go is not null) go.transform.root.gameObject.ddol = true;
+            if (go is not null) go.transform.root.gameObject.dontDestroyOnLoad = true;
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Clone(original, parent, false, default, default);

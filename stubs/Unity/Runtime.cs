@@ -116,7 +116,7 @@ namespace StandIn
         public static IEnumerable<GameObject> Roots()
         {
             var live = objects.Where(g => !g.dead && g.transform.parentT is null && !g.asset).ToList();
-            return live.Where(g => !g.ddol).Concat(live.Where(g => g.ddol)).ToList();
+            return live.Where(g => !g.dontDestroyOnLoad).Concat(live.Where(g => g.dontDestroyOnLoad)).ToList();
         }
 
         public static void Frame()
@@ -363,7 +363,7 @@ namespace StandIn
             // objects made before the first scene (RuntimeInitializeOnLoadMethod) join it
             if (ActiveSceneName != "")
                 foreach (var go in objects.ToArray())
-                    if (!go.dead && go.transform.parentT is null && !go.asset && !go.ddol) DestroyNow(go);
+                    if (!go.dead && go.transform.parentT is null && !go.asset && !go.dontDestroyOnLoad) DestroyNow(go);
             doomed.RemoveAll(o => o.dead);
             objects.RemoveAll(g => g.dead);
             behaviours.RemoveAll(b => b.dead);
@@ -377,7 +377,7 @@ namespace StandIn
         }
 
         internal static GameObject[] SceneRoots(string name) =>
-            name == ActiveSceneName ? Roots().Where(g => !g.ddol).ToArray() : new GameObject[0];
+            name == ActiveSceneName ? Roots().Where(g => !g.dontDestroyOnLoad).ToArray() : new GameObject[0];
 
         internal static GameObject Find(string name)
         {
@@ -385,7 +385,7 @@ namespace StandIn
             foreach (var go in objects)
                 if (!go.dead && go.name == name && go.activeInHierarchy && !IsAsset(go))
                 {
-                    if (!go.transform.root.gameObject.ddol) return go;
+                    if (!go.transform.root.gameObject.dontDestroyOnLoad) return go;
                     kept ??= go;
                 }
             return kept;
