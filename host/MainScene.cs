@@ -123,9 +123,9 @@ public static partial class Scenes
         // Inventory: the three areas with their buttons, and the forecast per skill.
         var inventory = Obj<InventoryUI>("Inventory", canvas);
         Animators.Panel(inventory.gameObject);
-        var skills = Area(inventory.transform, "SkillArea", "SkillButton", 4, true);
-        inventory.Set("skillButtons", skills).Set("itemButtons", Area(inventory.transform, "ItemArea", "ItemButton", 2, false))
-            .Set("equipButtons", Area(inventory.transform, "EquipArea", "EquipButton", 2, false));
+        var skills = Area(inventory.transform, "SkillArea", "SkillButton", Defs.PLAYER_SKILL_MAX, true);
+        inventory.Set("skillButtons", skills).Set("itemButtons", Area(inventory.transform, "ItemArea", "ItemButton", Defs.PLAYER_ITEM_MAX, false))
+            .Set("equipButtons", Area(inventory.transform, "EquipArea", "EquipButton", Defs.PLAYER_EQUIP_MAX, false));
         var bases = skills.Select(b => Obj("Foresee", b.transform, false)).ToArray();
         inventory.Set("damageForeseeBases", bases).Set("damageForeseeValues", bases.Select(b => Label("Value", b.transform)).ToArray())
             .Set("damageForeseeImages", bases.Select(b => Img("Icon", b.transform)).ToArray());
@@ -275,8 +275,8 @@ public static partial class Scenes
     {
         var t = ui.transform;
         Func<string, int, Image[]> images = (n, count) => Enumerable.Range(0, count).Select(i => Img(n + i, t)).ToArray();
-        ui.Set("hp", Label("HPMax", t)).Set("atk", Label("ATK", t)).Set("def", Label("DEF", t)).Set("equips", images("Equip", 2))
-            .Set("items", images("Item", 2)).Set("skills", images("Skill", 4)).Set("relics", images("Relic", Enum.GetValues(typeof(Defs.RELICS)).Length));
+        ui.Set("hp", Label("HPMax", t)).Set("atk", Label("ATK", t)).Set("def", Label("DEF", t)).Set("equips", images("Equip", Defs.PLAYER_EQUIP_MAX))
+            .Set("items", images("Item", Defs.PLAYER_ITEM_MAX)).Set("skills", images("Skill", Defs.PLAYER_SKILL_MAX)).Set("relics", images("Relic", Enum.GetValues(typeof(Defs.RELICS)).Length));
     }
 
     static Sprite[] Sprites(Type names, params string[] blank)

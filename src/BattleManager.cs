@@ -369,7 +369,7 @@ public class BattleManager : MonoBehaviour {
     {
         // The roll is out of 128, not 100, and is compared against the player's element damage
         // rate.
-        int rand = Random.Range (0, 128);
+        int rand = Random.Range (0, Defs.REGIST_BASE);
         Player player = playerManager.GetPlayer ();
         if (rand < player.GetElementDamageRate (attack.elements)) {
             return true;

@@ -305,7 +305,7 @@ public class RegistFunc{
     // weakness doubles it. For example, 2 gives 32, -1 gives 256, and 8 gives 0 through integer
     // division. Values outside ±8 throw.
     int ct = registValue;
-    int part = 128;
+    int part = Defs.REGIST_BASE;
     while (ct != 0) {
       if (ct > 0) {
         --ct;
@@ -348,7 +348,7 @@ public class Character{
   CharacterEffect characterSkillEffect = new CharacterEffect();
   int _slipDamage;
   public CharacterStatus characterStatus = new CharacterStatus();
-  PlayerObjContainer characterEquips = new PlayerObjContainer( 2 , new Equip() );
+  PlayerObjContainer characterEquips = new PlayerObjContainer( Defs.PLAYER_EQUIP_MAX , new Equip() );
   PlayerRelicContainer characterRelics = new PlayerRelicContainer();
   public List<Relic> CharacterRelics{
     get{
@@ -453,7 +453,7 @@ public class Character{
   }
   public virtual int CalcDamage(Attack attack){
     // Elemental scaling comes first, then defence. PENETRATION skips defence completely.
-    int damage = attack.strength * GetElementDamageRate (attack.elements) / 128;
+    int damage = attack.strength * GetElementDamageRate (attack.elements) / Defs.REGIST_BASE;
     if (!attack.elements.Exists (x => x == Defs.ELEMENTS.PENETRATION))
       damage -= GetDef ();
     // A "damage" effect on the attack replaces the computed damage with its fixed value, before
@@ -549,7 +549,7 @@ public class Character{
         effect.effecttype == Defs.EFFECTS.Topple)
         _canAct = false;
       if (effect.effecttype == Defs.EFFECTS.poison) {
-        _slipDamage += (int)Mathf.Round( GetHPMax() * 10/ 100f);
+        _slipDamage += (int)Mathf.Round( GetHPMax() * Defs.SLIP_RATIO/ 100f);
       }
     }
     NotifyChange ();
@@ -606,10 +606,10 @@ public class Character{
     // There are three independent rolls. The first is resistance out of 128. The second is the
     // element damage rate out of 128, so a weakness of 256 or more always passes and 0 always
     // fails.
-    int rnd = Random.Range (0, 128);
+    int rnd = Random.Range (0, Defs.REGIST_BASE);
     if (rnd >= GetEffectRate (effect))
       return false;
-    rnd = Random.Range (0, 128);
+    rnd = Random.Range (0, Defs.REGIST_BASE);
     if (rnd >= GetElementDamageRate (elements))
       return false;
     rnd = Random.Range (0, 100);
@@ -663,7 +663,7 @@ public class Character{
   }
   public Equip GetEquip(int index){
     // The only valid indices are 0 and 1, matching the two-slot container built above.
-    if (index < 0 || index >= 2)
+    if (index < 0 || index >= Defs.PLAYER_EQUIP_MAX)
       throw new InputWrongException ();
     return (Equip)characterEquips.Items [index];
   }

@@ -54,9 +54,9 @@ public class CharacterStatus
 
 	public CharacterStatus()
 	{
-		this.HPMax = this.HP = 20;
-		this.ATK = 5;
-		this.DEF = 1;
+		this.HPMax = this.HP = Defs.PLAYER_HP_START;
+		this.ATK = Defs.PLAYER_ATK_START;
+		this.DEF = Defs.PLAYER_DEF_START;
 	}
 
 	public void SetData(int hp, int atk, int def)

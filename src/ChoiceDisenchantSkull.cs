@@ -34,8 +34,8 @@ public class ChoiceDisenchantSkull : IChoice
     /// <returns>表示する場合true</returns>
     public bool IsAvailable(Player player)
     {
-        // Needs both 200 gold and relic ID 23, the one ChoiceGetCursedSkull grants.
-        return player.Money>=200 && player.CharacterRelics.Exists(x => x.GetID() == 23);
+        // Needs both 200 gold and the cursed_skull relic, the one ChoiceGetCursedSkull grants.
+        return player.Money>=200 && player.CharacterRelics.Exists(x => x.GetID() == (int)Defs.RELICS.cursed_skull);
     }
     /// <summary>
     /// 処理を実行する

@@ -42,12 +42,11 @@ public class ChoiceGetCursedSkull : IChoice
     public bool Execute(Player player)
     {
         player.ChangeMoney(300);
-        // Relic index 23 must match the ID that ChoiceDisenchantSkull checks for.
-        RelicData data = Resources.Load<RelicData>("RelicData");
+                RelicData data = Resources.Load<RelicData>("RelicData");
         PlayerObjManager playerObjManager = GameObject.Find("Managers").GetComponent<PlayerObjManager>();
         // The relic goes through PlayerObjManager, the same manager RemoveObj uses when it is
         // lifted.
-        playerObjManager.Add(new Relic(data.RelicParameterList[23]));
+        playerObjManager.Add(new Relic(data.RelicParameterList[(int)Defs.RELICS.cursed_skull]));
         GameObject.Find("Managers").GetComponent<GameManager>().EnterMoveState();
         return true;
     }

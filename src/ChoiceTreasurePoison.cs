@@ -34,7 +34,7 @@ public class ChoiceTreasurePoisonLarge : IChoice
         hpMinus = rank * 20;
         // The effect rate is on a base of 128: rank 2 gives 40, and a rate of 64 halves that to
         // 20. Integer division rounds down.
-        hpMinus=hpMinus * player.GetEffectRate(new Effect(Defs.EFFECTS.poison, 1, 1)) / 128;
+        hpMinus=hpMinus * player.GetEffectRate(new Effect(Defs.EFFECTS.poison, 1, 1)) / Defs.REGIST_BASE;
         money=400;
     }
     /// <summary>
@@ -92,7 +92,7 @@ public class ChoiceTreasurePoisonSmall : IChoice
     {
         hpMinus = rank * 5;
         // Same 1/128 scaling: rank 2 gives 10, and a rate of 128 leaves it at 10.
-        hpMinus=hpMinus * player.GetEffectRate(new Effect(Defs.EFFECTS.poison, 1, 1)) / 128;
+        hpMinus=hpMinus * player.GetEffectRate(new Effect(Defs.EFFECTS.poison, 1, 1)) / Defs.REGIST_BASE;
         money=150;
     }
     /// <summary>

@@ -45,7 +45,7 @@ public class DungeonManager : MonoBehaviour, ISaveLoadTarget
         this.DungeonPosition = 0;
         this.BossID = UnityEngine.Random.Range(0, 3);
 
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Defs.DUNGEON_SHOW_FUTURE; i++)
         {
             data.AddFutureDungeon(DungeonCreater.Create(this.Seed, DungeonID, DungeonLevel, i, 2 + i));
         }
@@ -61,7 +61,7 @@ public class DungeonManager : MonoBehaviour, ISaveLoadTarget
     {
         this.DungeonPosition++;
         data.OnMove(moveType);
-        data.AddFutureDungeon(DungeonCreater.Create(Seed, DungeonID, DungeonLevel, DungeonPosition + 3-1, 4));
+        data.AddFutureDungeon(DungeonCreater.Create(Seed, DungeonID, DungeonLevel, DungeonPosition + Defs.DUNGEON_SHOW_FUTURE-1, 4));
         dungeonButtonUI.UpdateToNext(data.GetDungeonEvents()[2], moveType);
         dungeonAdvanceEffect.SetAnime();
 
@@ -198,7 +198,7 @@ public class DungeonManager : MonoBehaviour, ISaveLoadTarget
             this.DungeonLevel++;
             Debug.LogFormat("dungeonlevel:{0}", this.DungeonLevel);
             this.DungeonPosition = 0;
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < Defs.DUNGEON_SHOW_FUTURE; i++)
             {
                 data.AddFutureDungeon(DungeonCreater.Create(this.Seed, DungeonID, DungeonLevel, i, 2 + i));
             }

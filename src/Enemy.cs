@@ -118,12 +118,12 @@ public class Enemy : Character, ISerializable
 		}
 
 		//ステータス変更スキルを追加
-		enemyAttackData.Add(new EnemyAttackData(attackData.AttackParameterList[69], 0, 0));
+		enemyAttackData.Add(new EnemyAttackData(attackData.AttackParameterList[(int)Defs.ATTACKS.GetSerious], 0, 0));
 
 		DecideNextAttack();
 
-		// Enemy 44 starts with a permanent aura.
-		if (this.ID == 44)
+		// DaMoul starts with a permanent aura.
+		if (this.ID == (int)Defs.ENEMYS.DaMoul)
 		{
 			AddSkillEffect(new Effect(Defs.EFFECTS.DarkLordAura ,0, 1));
 		}

@@ -20,9 +20,9 @@ public class FadeInNormalText : MonoBehaviour {
 		green = GetComponent<Text>().color.g;
 		blue = GetComponent<Text>().color.b;
 		Debug.LogFormat("fromStatUI?:{0}", endingManager.fromStatsUI);
-		// Returning from the stats screen on difficulty 0 shows the text at full alpha at once and
+		// Returning from the stats screen on normal difficulty shows the text at full alpha at once and
 		// consumes the flag.
-		if(endingManager.fromStatsUI && StatisticsManager.GetStatisticsData().difficulty == 0)
+		if(endingManager.fromStatsUI && StatisticsManager.GetStatisticsData().difficulty == Defs.DIFFICULTY_TYPE.normal)
 			{
 			endingManager.fromStatsUI = false;
 			alfa = maxAlfa;
@@ -36,7 +36,7 @@ public class FadeInNormalText : MonoBehaviour {
 		{
 			count++;
 		}
-		if(StatisticsManager.GetStatisticsData().difficulty == 0 && count > 100)
+		if(StatisticsManager.GetStatisticsData().difficulty == Defs.DIFFICULTY_TYPE.normal && count > 100)
 		{
 		alfa += speed;
 		// Clamped so the equality test below can succeed; at 0.005 per step the fade takes 160

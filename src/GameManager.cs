@@ -145,12 +145,12 @@ public class GameManager : MonoBehaviour
         saveLoadManager = GameObject.Find("SaveLoadManager").GetComponent<SaveLoadManager>();
         SoundManager.PlayBGM(ClipContainer.BGM.field);
         ButtonList = new List<Button>();
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < Defs.PLAYER_SKILL_MAX; i++)
         {
             var ButtonName = "SkillButton" + i.ToString();
             ButtonList.Add(GameObject.Find(ButtonName).GetComponent<Button>());
         }
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < Defs.PLAYER_ITEM_MAX; i++)
         {
             var ButtonName = "ItemButton" + i.ToString();
             ButtonList.Add(GameObject.Find(ButtonName).GetComponent<Button>());

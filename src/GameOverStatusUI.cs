@@ -33,7 +33,7 @@ public class GameOverStatusUI : MonoBehaviour
         GameObject.Find("Managers").GetComponent<TouchScreenManager>().GetTouchScreenOnGameOver().ActivateOnGameOver();
 
         // Two equip slots are assumed, so the equips array needs at least two entries.
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < Defs.PLAYER_EQUIP_MAX; i++)
         {
             bool isValid = player.GetEquip(i) != null && player.GetEquip(i).IsValid();
             if (isValid)
@@ -50,7 +50,7 @@ public class GameOverStatusUI : MonoBehaviour
         }
 
         // Two item slots, matching the items array length.
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < Defs.PLAYER_ITEM_MAX; i++)
         {
             bool isValid = player.GetItem(i) != null && player.GetItem(i).IsValid();
             if (isValid)
@@ -66,7 +66,7 @@ public class GameOverStatusUI : MonoBehaviour
         }
 
         // Four skill slots, so the skills array needs at least four entries.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < Defs.PLAYER_SKILL_MAX; i++)
         {
             bool isValid = player.GetSkill(i) != null && player.GetSkill(i).IsValid();
             if (isValid)

@@ -41,14 +41,14 @@ public class LongPushReceiver : MonoBehaviour
   {
     if (pushed) {
       pushTimeCount += 1;
-      if (pushTimeCount >= 20) {
+      if (pushTimeCount >= Defs.TIME_SHORT_PUSH) {
         pushReceiver.OnLongPush();
         // Clearing pushed here means a hold fires only once until the pointer is pressed again.
         pushTimeCount = 0;
         pushed = false;
       }
     } else if (pushTimeCount > 0) {
-      if (pushTimeCount < 20) {
+      if (pushTimeCount < Defs.TIME_SHORT_PUSH) {
         pushReceiver.OnShortPush();
       } else {
         pushReceiver.OnLongPush();

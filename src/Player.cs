@@ -9,8 +9,8 @@ public class Player : Character
 	/// <summary>
 	/// Every empty slot holds the same placeholder instance.
 	/// </summary>
-	public PlayerObjContainer playerItems = new PlayerObjContainer(2, new Item());
-	public PlayerObjContainer playerSkills = new PlayerObjContainer(4, new Skill());
+	public PlayerObjContainer playerItems = new PlayerObjContainer(Defs.PLAYER_ITEM_MAX, new Item());
+	public PlayerObjContainer playerSkills = new PlayerObjContainer(Defs.PLAYER_SKILL_MAX, new Skill());
 
 	//イベントのフラグ
 	public List<Defs.EVENT_FLAG> eventFlags = new List<Defs.EVENT_FLAG>();
@@ -42,15 +42,15 @@ public class Player : Character
 		switch (Job)
 		{
 			case Defs.JOB_TYPE.warrior:
-				obj = new Relic(relicData.RelicParameterList[24]);
+				obj = new Relic(relicData.RelicParameterList[(int)Defs.RELICS.warrior]);
 				break;
 
 			case Defs.JOB_TYPE.rogue:
-				obj = new Relic(relicData.RelicParameterList[25]);
+				obj = new Relic(relicData.RelicParameterList[(int)Defs.RELICS.rogue]);
 				Debug.Log(obj);
 				break;
 			case Defs.JOB_TYPE.priest:
-				obj = new Relic(relicData.RelicParameterList[26]);
+				obj = new Relic(relicData.RelicParameterList[(int)Defs.RELICS.priest]);
 
 				break;
 			case Defs.JOB_TYPE.tourist:

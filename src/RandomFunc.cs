@@ -51,8 +51,8 @@ public class RandomFunc
         //ランダムで決定する
         public ActivatedReward(bool dummy = false)
         {
-            // Random.Range(0,100) > 20 gives a skill 79% of the time and an item 21%.
-            rewardType = UnityEngine.Random.Range(0, 100) > 20 ? Defs.REWARD_TYPE.Skill : Defs.REWARD_TYPE.Item;
+            // Random.Range(0,100) > REWARD_ITEM_RATE (20) gives a skill 79% of the time and an item 21%.
+            rewardType = UnityEngine.Random.Range(0, 100) > Defs.REWARD_ITEM_RATE ? Defs.REWARD_TYPE.Skill : Defs.REWARD_TYPE.Item;
 
             // Weights Common 10, UnCommon 5, Rare 1 out of 16; e.g. rand 12 falls in UnCommon
             // (10..14).
@@ -69,9 +69,9 @@ public class RandomFunc
     {
         // Relative weight for item, skill and equip draws; any other rarity weighs 0 and is never
         // picked.
-        if (rarity == Defs.RARITY.Common) return 10;
-        else if (rarity == Defs.RARITY.UnCommon) return 5;
-        else if (rarity == Defs.RARITY.Rare) return 1;
+        if (rarity == Defs.RARITY.Common) return Defs.RARITY_COMMON_RATIO;
+        else if (rarity == Defs.RARITY.UnCommon) return Defs.RARITY_UNCOMMON_RATIO;
+        else if (rarity == Defs.RARITY.Rare) return Defs.RARITY_RARE_RATIO;
         else return 0;
     }
 
@@ -79,18 +79,18 @@ public class RandomFunc
     public static int GetRarityRatioRelic(Defs.RARITY rarity)
     {
         // Relic weights, flatter than the others: 7, 5, 3.
-        if (rarity == Defs.RARITY.Common) return 7;
-        else if (rarity == Defs.RARITY.UnCommon) return 5;
-        else if (rarity == Defs.RARITY.Rare) return 3;
+        if (rarity == Defs.RARITY.Common) return Defs.RARITY_RELIC_COMMON_RATIO;
+        else if (rarity == Defs.RARITY.UnCommon) return Defs.RARITY_RELIC_UNCOMMON_RATIO;
+        else if (rarity == Defs.RARITY.Rare) return Defs.RARITY_RELIC_RARE_RATIO;
         else return 0;
     }
 
     public static int GetRareTableRatio(Defs.RARITY rarity)
     {
-        if (rarity == Defs.RARITY.Common) return 10;
-        else if (rarity == Defs.RARITY.UnCommon) return 30;
-        else if (rarity == Defs.RARITY.Rare) return 50;
-        else return 50;
+        if (rarity == Defs.RARITY.Common) return Defs.RARITY_RARE_TABLE_PERCENTAGE_COMMON;
+        else if (rarity == Defs.RARITY.UnCommon) return Defs.RARITY_RARE_TABLE_PERCENTAGE_UNCOMMON;
+        else if (rarity == Defs.RARITY.Rare) return Defs.RARITY_RARE_TABLE_PERCENTAGE_RARE;
+        else return Defs.RARITY_RARE_TABLE_PERCENTAGE_SPECIAL;
     }
 
 

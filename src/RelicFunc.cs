@@ -10,17 +10,17 @@ public class RelicFunc
 		foreach (var r in relics)
 		{
 			//ATK +3
-			if (r.GetID() == 0) valueAdd += 3;
+			if (r.GetID() == (int)Defs.RELICS.attackUp) valueAdd += 3;
 
 			//HPが極少の時ATKが20%増加
-			if (r.GetID() == 18)
+			if (r.GetID() == (int)Defs.RELICS.pinch_attackUp)
 				if (chara.GetHP() * 4 <= chara.GetHPMax()) valueRate += 20;
 
 			//ATK 10%増加
-			if (r.GetID() == 3) valueRate += 10;
+			if (r.GetID() == (int)Defs.RELICS.attackUpRate) valueRate += 10;
 
 			//HPの数で3が含まれていればATK30%増加
-			if (r.GetID() == 17)
+			if (r.GetID() == (int)Defs.RELICS.three_attackUp)
 			{
 				int hp = chara.GetHP();
 				// Scans the decimal digits of current HP, so 13, 31 and 103 all match; HP 0 never
@@ -36,7 +36,7 @@ public class RelicFunc
 			}
 
 			//デバフを付与されているならATKが20%増加
-			if (r.GetID() == 20)
+			if (r.GetID() == (int)Defs.RELICS.debuff_attackUp)
 			{
 				if (chara.GetEffects().Exists(x => Defs.DEBUFF.Contains(x.effecttype)))
 					valueRate += 20;
@@ -49,14 +49,14 @@ public class RelicFunc
 		foreach (var r in relics)
 		{
 			//防御力 +3
-			if (r.GetID() == 1) valueAdd += 3;
+			if (r.GetID() == (int)Defs.RELICS.defenceUp) valueAdd += 3;
 
 			//HPが全開の時DEFが20%増加
-			if (r.GetID() == 19)
+			if (r.GetID() == (int)Defs.RELICS.hpMax_defenceUp)
 				if (chara.GetHP() == chara.GetHPMax()) valueRate += 20;
 
 			//DEF10%アップ遺物
-			if (r.GetID() == 4) valueRate += 10;
+			if (r.GetID() == (int)Defs.RELICS.defenceUpRate) valueRate += 10;
 		}
 	}
 	#endregion
@@ -69,38 +69,38 @@ public class RelicFunc
 		foreach (var r in relics)
 		{
 			//炎属性耐性
-			if (r.GetID() == 7)
+			if (r.GetID() == (int)Defs.RELICS.fireRegist)
 			{
 				if (elements.Exists(x => x == Defs.ELEMENTS.FIRE)) registValue++;
 			}
 
 			//冷属性耐性
-			if (r.GetID() == 8)
+			if (r.GetID() == (int)Defs.RELICS.iceRegist)
 			{
 				if (elements.Exists(x => x == Defs.ELEMENTS.ICE)) registValue++;
 			}
 
 			//雷属性耐性
-			if (r.GetID() == 9)
+			if (r.GetID() == (int)Defs.RELICS.thunderRegist)
 			{
 				if (elements.Exists(x => x == Defs.ELEMENTS.THUNDER)) registValue++;
 			}
 
 			//呪い耐性
 			//呪い攻撃にもダメージ耐性がかかってしまうため処理を特殊化
-			if (r.GetID() == 10 || r.GetID() == 26)
+			if (r.GetID() == (int)Defs.RELICS.curseRegist || r.GetID() == (int)Defs.RELICS.priest)
 			{
 				if (elements.Exists(x => x == Defs.ELEMENTS.CURSE)) registValue++;
 			}
 
 			//呪い弱点
-			if (r.GetID() == 23)
+			if (r.GetID() == (int)Defs.RELICS.cursed_skull)
 			{
 				if (elements.Exists(x => x == Defs.ELEMENTS.CURSE)) registValue--;
 			}
 
 			//HPが減少しているときに火冷雷耐性が上昇
-			if (r.GetID() == 16)
+			if (r.GetID() == (int)Defs.RELICS.pinch_elementRegist)
 			{
 				if (chara.GetHP() * 4 <= chara.GetHPMax())
 				{
@@ -118,16 +118,16 @@ public class RelicFunc
 			switch(effect)
 			{
 				case Defs.EFFECTS.paralyze:
-					if (r.GetID() == 11) registValue++;
+					if (r.GetID() == (int)Defs.RELICS.paralyzeRegist) registValue++;
 					break;
 				case Defs.EFFECTS.silence:
-					if (r.GetID() == 12) registValue++;
+					if (r.GetID() == (int)Defs.RELICS.silenceRegist) registValue++;
 					break;
 				case Defs.EFFECTS.poison:
-					if (r.GetID() == 13) registValue++;
+					if (r.GetID() == (int)Defs.RELICS.poisonRegist) registValue++;
 					break;
 				case Defs.EFFECTS.darkness:
-					if (r.GetID() == 14) registValue++;
+					if (r.GetID() == (int)Defs.RELICS.darknessRegist) registValue++;
 					break;
 			}
 		}
@@ -136,10 +136,8 @@ public class RelicFunc
 
 	public static void OnGetEffect(Character chara, Relic relic)
 	{
-		int ID = relic.GetID();
-
 		//最大HP増加
-		if (ID == 2) chara.ChangeHPMax(10);
+		if (relic.GetID() == (int)Defs.RELICS.hpUp) chara.ChangeHPMax(10);
 	}
 
 	public static int GetFixedPrice(Character chara, List<Relic> relics, PlayerObj playerObj)
@@ -149,13 +147,13 @@ public class RelicFunc
 
 		foreach (var r in relics)
 		{
-			if (r.GetID() == 5)
+			if (r.GetID() == (int)Defs.RELICS.getSale)
 			{
 				discount -= 20;
 			}
 		}
 
-		// Two copies of relic 5 give 60%, e.g. price 55 becomes 33 after rounding down.
+		// Two copies of getSale give 60%, e.g. price 55 becomes 33 after rounding down.
 		return playerObj.GetPrice() * discount / 100;
 	}
 
@@ -164,8 +162,7 @@ public class RelicFunc
 	{
 		foreach (var r in relics)
 		{
-			int ID = r.GetID();
-			if (ID == 6)
+			if (r.GetID() == (int)Defs.RELICS.afterBattleRegan)
 			{
 				// Heals a tenth of max HP rounded down, so max HP below 10 heals nothing.
 				chara.ChangeHP(chara.GetHPMax() / 10, Defs.DAMAGE_TYPE.heal);
@@ -179,7 +176,7 @@ public class RelicFunc
 		int newValue = effect.EffectTime;
 		foreach (var r in relics)
 		{
-			if (r.GetID() == 22)
+			if (r.GetID() == (int)Defs.RELICS.debuffMinusOneTurn)
 			{
 				//デバフ効果
 				if (Defs.DEBUFF.Exists(x => x == effect.effecttype))
@@ -189,7 +186,7 @@ public class RelicFunc
 					newValue = Mathf.Max(1, newValue - 1);   //最小効果時間が１
 				}
 			}
-			if (r.GetID() == 21)
+			if (r.GetID() == (int)Defs.RELICS.buffPlusOneTurn)
 			{
 				//バフ効果
 				if (Defs.BUFF.Exists(x => x == effect.effecttype))
@@ -206,7 +203,7 @@ public class RelicFunc
 		int fix = 100;
 		foreach(var r in relics)
 		{
-			if (r.GetID() == 25)
+			if (r.GetID() == (int)Defs.RELICS.rogue)
 			{
 				fix += 10;
 			}
@@ -220,7 +217,7 @@ public class RelicFunc
 		int heal = 0;
 		foreach (var r in relics)
 		{
-			if (r.GetID() == 24)
+			if (r.GetID() == (int)Defs.RELICS.warrior)
 			{
 				// Set, not added: extra copies still heal 2.
 				heal = 2;

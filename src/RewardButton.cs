@@ -66,7 +66,7 @@ public class RewardButton : MonoBehaviour
 
             // Holding for 20 steps opens the description while still pressed; the count is reset,
             // so the release does nothing more.
-            if (supportsLongPush && PushTimeCount >= 20)
+            if (supportsLongPush && PushTimeCount >= Defs.TIME_SHORT_PUSH)
             {
                 OnLongPush();
                 PushTimeCount = 0;
@@ -80,7 +80,7 @@ public class RewardButton : MonoBehaviour
                 // On release, status changes are taken at once. Other rewards are taken directly
                 // only after a short press, with skip-confirm on and the button usable; otherwise
                 // their description opens.
-                if(!supportsLongPush || (PushTimeCount < 20 && Options.SkipConfirmSkills && GetComponent<Button>().interactable))
+                if(!supportsLongPush || (PushTimeCount < Defs.TIME_SHORT_PUSH && Options.SkipConfirmSkills && GetComponent<Button>().interactable))
                 {
                     OnShortPush();
                 }

@@ -116,7 +116,7 @@ public class RewardFunc
                             = GetStatusData(
                                 statusChangeParameter,                     //確定部分
                                 (int)statusChangeType,
-                                (i == 0 ? -1 : 0) + ((int)statusChangeType == 0 ? 1 : 0),
+                                (i == 0 ? -1 : 0) + (statusChangeType == Defs.ENEMY_STATUS_CHANGE_TYPE.Balanced ? 1 : 0),
                                 (i == 1 ? -1 : 0) + (statusChangeType == Defs.ENEMY_STATUS_CHANGE_TYPE.Offensive ? 1 : 0),
                                 (i == 2 ? -1 : 0) + (statusChangeType == Defs.ENEMY_STATUS_CHANGE_TYPE.Defensive ? 1 : 0)
                             );
@@ -128,7 +128,7 @@ public class RewardFunc
                             = GetStatusData(
                                 statusChangeParameter,                     //確定部分
                                 (int)statusChangeType,
-                                (i == 0 ? -2 : 0) + ((int)statusChangeType == 0 ? 2 : 0),
+                                (i == 0 ? -2 : 0) + (statusChangeType == Defs.ENEMY_STATUS_CHANGE_TYPE.Balanced ? 2 : 0),
                                 (i == 1 ? -2 : 0) + (statusChangeType == Defs.ENEMY_STATUS_CHANGE_TYPE.Offensive ? 2 : 0),
                                 (i == 2 ? -2 : 0) + (statusChangeType == Defs.ENEMY_STATUS_CHANGE_TYPE.Defensive ? 2 : 0)
                             );

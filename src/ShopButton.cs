@@ -40,7 +40,7 @@ public class ShopButton : MonoBehaviour
             PushTimeCount++;
             // FixedUpdate counts physics steps, so 20 steps is 0.4 s at Unity's default 0.02 s
             // fixed timestep.
-            if (supportsLongPush && PushTimeCount >= 20)
+            if (supportsLongPush && PushTimeCount >= Defs.TIME_SHORT_PUSH)
             {
                 OnLongPush();
                 PushTimeCount = 0;
@@ -53,7 +53,7 @@ public class ShopButton : MonoBehaviour
             // button interactable. Otherwise it opens the balloon. A StatusChange buys on release
             // only while interactable. A long press already reset the count, so release does
             // nothing more.
-            if ((!supportsLongPush || (PushTimeCount < 20 && Options.SkipConfirmSkills)) && GetComponent<Button>().interactable) { OnShortPush(); }
+            if ((!supportsLongPush || (PushTimeCount < Defs.TIME_SHORT_PUSH && Options.SkipConfirmSkills)) && GetComponent<Button>().interactable) { OnShortPush(); }
             else if (supportsLongPush) { OnLongPush(); }
             PushTimeCount = 0;
         }

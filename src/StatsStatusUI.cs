@@ -29,7 +29,7 @@ public class StatsStatusUI : MonoBehaviour
         def.text = player.GetDef().ToString();
 
         // Same slot counts as the game-over screen: two equips, two items, four skills.
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < Defs.PLAYER_EQUIP_MAX; i++)
         {
             bool isValid = player.GetEquip(i) != null && player.GetEquip(i).IsValid();
             if (isValid)
@@ -45,7 +45,7 @@ public class StatsStatusUI : MonoBehaviour
             }
         }
 
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < Defs.PLAYER_ITEM_MAX; i++)
         {
             bool isValid = player.GetItem(i) != null && player.GetItem(i).IsValid();
             if (isValid)
@@ -60,7 +60,7 @@ public class StatsStatusUI : MonoBehaviour
             }
         }
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < Defs.PLAYER_SKILL_MAX; i++)
         {
             bool isValid = player.GetSkill(i) != null && player.GetSkill(i).IsValid();
             if (isValid)
