@@ -42,7 +42,7 @@ public static partial class Scenes
 
     static void Title()
     {
-        var effect = DungeonView(out var camera);
+        var effect = DungeonView(out _);
         var canvas = Canvas();
         var ui = canvas.gameObject.AddComponent<TitleUI>();
         canvas.gameObject.AddComponent<BannerUI>();

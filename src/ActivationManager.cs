@@ -313,9 +313,7 @@ public abstract class ActivationManager: MonoBehaviour
     /// </summary>
     public List<Defs.ELEMENTS> CalcElement(int id)
     {
-        List<Defs.ELEMENTS> _list = new List<Defs.ELEMENTS> ();
-
-        return _list;
+        return new List<Defs.ELEMENTS> ();
     }
 
     private bool EffectHitDicision(int accuracy)

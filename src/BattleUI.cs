@@ -45,7 +45,7 @@ public class BattleUI : MonoBehaviour
     fightButton.SetActive(true);
     foreach (ModalAnime modalAnime in modalAnimes) {
       // Modal animation speed follows the battle animation speed multiplier.
-      modalAnime.GetComponent<Animator>().speed = 1f * BattleUIAnime.GetAnimeSpeedMultipler();
+      modalAnime.GetComponent<Animator>().speed = BattleUIAnime.GetAnimeSpeedMultipler();
     }
 
     dungeonButtonUI.gameObject.SetActive(false);
@@ -110,8 +110,7 @@ public class BattleUI : MonoBehaviour
   {
     damageForeseeBase.SetActive(true);
 
-    int amount = damagesPlayerToEnemy[0].damageAmount;
-    damageForeseeValue.text = amount.ToString();
+    damageForeseeValue.text = damagesPlayerToEnemy[0].damageAmount.ToString();
 
     damageForeseeImage.sprite = spriteManager.GetSprite
     (damagesPlayerToEnemy[0].lethal ? SpriteManager.Sprites.ICON_LETHAL : SpriteManager.Sprites.ICON_DAMAGE);

@@ -478,8 +478,7 @@ public class Character{
     return regist;
   }
   public int GetElementDamageRate(List<Defs.ELEMENTS> elements){
-    int regist =  GetElementRegistValue (elements);
-    return RegistFunc.RegistValueToDamagePercent (regist );
+    return RegistFunc.RegistValueToDamagePercent (GetElementRegistValue (elements));
   }
   public virtual int GetEffectRegistValue(Effect effect){
     int regist = 0;

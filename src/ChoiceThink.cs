@@ -35,8 +35,7 @@ public class ChoiceThink : IChoice
     {
         // Shown only if some valid skill has fewer uses than its maximum, so the skill picker
         // always has a target.
-        bool val = player.playerSkills.Items.Exists(x => x.IsValid() && ((Skill)x).GetTimesOfUse() < ((Skill)x).GetTimesOfUseMax());
-        return val;
+        return player.playerSkills.Items.Exists(x => x.IsValid() && ((Skill)x).GetTimesOfUse() < ((Skill)x).GetTimesOfUseMax());
     }
     /// <summary>
     /// 処理を実行する

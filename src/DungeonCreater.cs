@@ -122,16 +122,12 @@ public class DungeonCreater
         // BossID modulo the candidate count picks the boss, so the same BossID always gives the
         // same candidate; an empty candidate array throws DivideByZeroException.
         Defs.ENEMYS enemyID = dungeonBossFloorParameter.EnemyCandidate[dungeonManager.BossID % dungeonBossFloorParameter.EnemyCandidate.Length];
-        DungeonEventEnemy dungeonEventEnemy
-            = new DungeonEventEnemy(new Enemy(enemyManager.GetData(enemyID), 1));
-        return dungeonEventEnemy;
+        return new DungeonEventEnemy(new Enemy(enemyManager.GetData(enemyID), 1));
     }
 
     private static DungeonEventRandom CreateEventRandom(int baseRank)
     {
-        DungeonEventRandom dungeonEventRandom
-            = new DungeonEventRandom(RandomFunc.GetRandomEventID(), baseRank);
-        return dungeonEventRandom;
+        return new DungeonEventRandom(RandomFunc.GetRandomEventID(), baseRank);
     }
 
     private static DungeonEventEnemy CreateEventEnemy(int baseRank)
@@ -145,27 +141,19 @@ public class DungeonCreater
         int rankEnemy = RandomFunc.GetRandomRankEnemy(baseRank);
 
         // The enemy is picked at the rolled rank but built with baseRank.
-        DungeonEventEnemy dungeonEventEnemy
-            = new DungeonEventEnemy(new Enemy(enemyManager.GetRandomEnemy(rankEnemy, isNormalPlayer), baseRank));
-        return dungeonEventEnemy;
+        return new DungeonEventEnemy(new Enemy(enemyManager.GetRandomEnemy(rankEnemy, isNormalPlayer), baseRank));
     }
 
     private static DungeonEventTreasure CreateEventTreasure(int baseRank)
     {
         List<PlayerObj> objs = RandomFunc.GetRandomObj(baseRank, Defs.TREASURE_OBJ_NUM, true);
-        //　ローカル変数
-        DungeonEventTreasure dungeonEventTreasure
-            = new DungeonEventTreasure(objs);
-        return dungeonEventTreasure;
+        return new DungeonEventTreasure(objs);
     }
 
     private static DungeonEventShop CreateEventShop(int baseRank)
     {
         List<PlayerObj> objs = RandomFunc.GetRandomObj(baseRank, Defs.SHOP_OBJ_NUM, false);
-        //　ローカル変数
-        DungeonEventShop dungeonEventShop
-            = new DungeonEventShop(objs);
-        return dungeonEventShop;
+        return new DungeonEventShop(objs);
     }
 
 }

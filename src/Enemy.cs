@@ -266,37 +266,31 @@ public class Enemy : Character, ISerializable
 		// Penetration is stripped from enemy attacks on normal difficulty.
 		if (isNormalDifficulty) elements.Remove(Defs.ELEMENTS.PENETRATION);
 
-		Attack retAttack = new Attack(power
+		return new Attack(power
 			, elements
 			, NextAttack.EffectToOpponent.ToList()
 			, NextAttack.EffectToSelf.ToList()
 			, NextAttack.Motion
 			, NextAttack.Power > 0
 		);
-
-		return retAttack;
 	}
 
 	//予約された次の攻撃のダメージの素値を算出する
 	public int GetNextAttackDamageBase()
 	{
 		//プレイヤーの回避時に使用する
-		int power = (GetAtk() * NextAttack.Power) / 100;
-
-		return power;
+		return (GetAtk() * NextAttack.Power) / 100;
 	}
 
 
 	//属性耐性取得
 	public override int GetElementRegistValue(List<Defs.ELEMENTS> elements)
 	{
-		int registValue = RegistFunc.GetElementRegistValue(elements, this);
-		return registValue;
+		return RegistFunc.GetElementRegistValue(elements, this);
 	}
 	public override int GetEffectRegistValue(Effect effect)
 	{
-		int registValue = RegistFunc.GetRegistValue(GetEffectRegist(effect.effecttype));
-		return registValue;
+		return RegistFunc.GetRegistValue(GetEffectRegist(effect.effecttype));
 	}
 	public Defs.REGIST_STRENGTH GetElementRegist(Defs.ELEMENTS element)
 	{

@@ -76,8 +76,8 @@ public class EnemyUI : MonoBehaviour
         // The solid gauge drops at once to the lower of the real HP and the eased HP minus the
         // pending decrease. For example, with eased HP 80, real HP 50 and max 100, it shows 0.5
         // while the trailing gauge shows 0.8.
-        gaugeValue.fillAmount = (Mathf.Min(hpOld-hpDecrease, character.GetHP())) / (float)character.GetHPMax();
-        gaugeValueFlashing.fillAmount = (hpOld) / (float)character.GetHPMax();
+        gaugeValue.fillAmount = (Mathf.Min(hpOld-hpDecrease, character.GetHP())) / character.GetHPMax();
+        gaugeValueFlashing.fillAmount = (hpOld) / character.GetHPMax();
 
     }
 

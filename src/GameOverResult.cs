@@ -146,8 +146,7 @@ public class GameOverResult : MonoBehaviour
         }
         else
         {
-            Scene nowScene = SceneManager.GetActiveScene();
-            AsyncOperation async = SceneManager.LoadSceneAsync(nowScene.name);
+            AsyncOperation async = SceneManager.LoadSceneAsync(SceneManager.GetActiveScene().name);
             async.allowSceneActivation = false;
             Initiate.Fade(async, Color.black, 3);
         }

@@ -139,9 +139,6 @@ public class RandomFunc
     //スキルまたはアイテムの報酬を特定の階層で取得する
     public static List<PlayerObj> GetRewardActivated(int rank)
     {
-        var Infos_Item = Resources.Load<ItemData>("ItemData");
-        var Infos_Skill = Resources.Load<SkillData>("SkillData");
-
         List<PlayerObj> returnValue = new List<PlayerObj>();
 
         ActivatedReward reward = new ActivatedReward(true);
@@ -183,7 +180,6 @@ public class RandomFunc
             int rand = UnityEngine.Random.Range(0, 100);
 
             var playerManager = GameObject.Find("Managers").GetComponent<PlayerManager>();
-            var Gm = GameObject.Find("Managers").GetComponent<GameManager>();
 
             var player = playerManager.GetPlayer();
             bool hasTreasureBoxRelic = player.CharacterRelics.Exists(x => x.GetID() == (int)Defs.RELICS.TreasureBox);

@@ -94,8 +94,7 @@ public class Skill : PlayerObj, ISerializable
             {
                 if (isOpponent)
                 {
-                    int temp = SkillParameter.EffectToOpponent[int.Parse(matcher)].EffectTime;
-                    return temp.ToString();
+                    return SkillParameter.EffectToOpponent[int.Parse(matcher)].EffectTime.ToString();
                 }
                 else return SkillParameter.EffectToSelf[int.Parse(matcher)].EffectTime.ToString();
             }

@@ -47,25 +47,21 @@ public class StackContainer
 
 	public int GetAttackMultiplier()
 	{
-		int per = 100;
-		return per;
+		return 100;
 	}
 	public int GetDefMultiplier()
 	{
-		int per = 100;
-		return per;
+		return 100;
 	}
 
 	public int GetAccuracyCorrection()
 	{
-		int ret = 0;
-		return ret;
+		return 0;
 	}
 
 	public int GetDodgeCorrection()
 	{
-		int ret = 0;
-		return ret;
+		return 0;
 	}
 
 	/// <summary>

@@ -9,7 +9,6 @@ public static class StackData
     /// </summary>
     public static int MaxStack(int id)
     {
-        Defs.STACK_NAME stackName = GetEnumFromId(id);
         return 5;
     }
 

@@ -40,9 +40,9 @@ public class DataTests
     {
         Play.NewRun();
         var objects = Resources.Load<ItemData>("ItemData").ItemParameterList.Select(p => (PlayerObj)new Item(p))
-            .Concat(Resources.Load<SkillData>("SkillData").SkillParameterList.Select(p => (PlayerObj)new Skill(p)))
-            .Concat(Resources.Load<EquipData>("EquipData").EquipParameterList.Select(p => (PlayerObj)new Equip(p)))
-            .Concat(Resources.Load<RelicData>("RelicData").RelicParameterList.Select(p => (PlayerObj)new Relic(p)));
+            .Concat(Resources.Load<SkillData>("SkillData").SkillParameterList.Select(p => new Skill(p)))
+            .Concat(Resources.Load<EquipData>("EquipData").EquipParameterList.Select(p => new Equip(p)))
+            .Concat(Resources.Load<RelicData>("RelicData").RelicParameterList.Select(p => new Relic(p)));
         var formatter = new BinaryFormatter();
         foreach (var obj in objects)
         {

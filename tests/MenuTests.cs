@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 12: the pause menu.</summary>
+/// <summary>The pause menu.</summary>
 public class MenuTests
 {
     [Theory]

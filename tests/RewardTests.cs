@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 5: the reward window after a battle and from treasure, and the draws behind it.</summary>
+/// <summary>The reward window after a battle and from treasure, and the draws behind it.</summary>
 public class RewardTests
 {
     static void OpenTreasure(params PlayerObj[] objs) => new DungeonEventTreasure(objs.ToList()).DoEvent(Play.Player);

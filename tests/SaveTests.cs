@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Job 11: the autosave, the continue-save and the debug slot.</summary>
+/// <summary>The autosave and the continue-save.</summary>
 public class SaveTests
 {
     static bool Saved(SaveLoadManager.SaveDataType type) => File.Exists(SaveLoadManager.GetPath(type));

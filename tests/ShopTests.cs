@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 6: the shop room.</summary>
+/// <summary>The shop room.</summary>
 public class ShopTests
 {
     static bool Held(string path) => GameHost.Look().Contains("button " + path + " [off]");
