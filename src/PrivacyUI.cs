@@ -7,7 +7,7 @@ public class PrivacyUI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Consent is stored as 1 under this key; any other value shows the window again.
+        // Consent is stored as 1 under this key; while the key is unset (0) the window shows.
         if (PlayerPrefs.GetInt("PRIVACY_OK_VER1", 0) == 0)
         {
             privacyWindow.SetActive(true);

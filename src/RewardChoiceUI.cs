@@ -77,8 +77,8 @@ public class RewardChoiceUI : MonoBehaviour
 
     Vector3 GetPostion(int x, int xMax)
     {
-        // Centres the row at 190 units per button. For 3 buttons, x is -95, 95 and 285 around a 95
-        // offset: (i - 1.5) * 190 + 95.
+        // Centres the row at 190 units per button. For 3 buttons, x is -190, 0 and 190:
+        // (i - 1.5) * 190 + 95.
         return new Vector3((x - xMax / 2.0f) * 190 + 95, -105);
     }
 
