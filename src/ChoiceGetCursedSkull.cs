@@ -42,7 +42,7 @@ public class ChoiceGetCursedSkull : IChoice
     public bool Execute(Player player)
     {
         player.ChangeMoney(300);
-                RelicData data = Resources.Load<RelicData>("RelicData");
+        RelicData data = Resources.Load<RelicData>("RelicData");
         PlayerObjManager playerObjManager = GameObject.Find("Managers").GetComponent<PlayerObjManager>();
         // The relic goes through PlayerObjManager, the same manager RemoveObj uses when it is
         // lifted.

@@ -20,8 +20,8 @@ public class FadeInNormalText : MonoBehaviour {
 		green = GetComponent<Text>().color.g;
 		blue = GetComponent<Text>().color.b;
 		Debug.LogFormat("fromStatUI?:{0}", endingManager.fromStatsUI);
-		// Returning from the stats screen on normal difficulty shows the text at full alpha at once and
-		// consumes the flag.
+		// Returning from the stats screen on normal difficulty shows the text at full alpha at once
+		// and consumes the flag.
 		if(endingManager.fromStatsUI && StatisticsManager.GetStatisticsData().difficulty == Defs.DIFFICULTY_TYPE.normal)
 			{
 			endingManager.fromStatsUI = false;
